@@ -1,0 +1,7 @@
+public class AddKey : PickupScript 
+{
+	void Collected()
+	{
+		PlayerScript.instance.hasKey = true;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component, usable only as a marker.
+/// </summary>
+public class AnimationRail : MonoBehaviour {}

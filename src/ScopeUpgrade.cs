@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class ScopeUpgrade : PickupScript {
+
+	// Use this for initialization
+	public override void Start () {
+		base.Start();
+		
+		// An owned scope removes its pickup, so it is collected at most once per save.
+		if (GameControl.upgrade_SuperScope)
+		{
+			Destroy(gameObject);
+		}
+
+	}
+	
+	void Collected()
+	{
+		GameControl.upgrade_SuperScope = true;
+		GameControl.Save();
+		CameraScript.mainCamera.StartCoroutine("Upgraded");
+		DialogueScript.instance.DisplayText(new Dialogue(LocalizedText.strings["name_upgrade"], Color.cyan, LocalizedText.strings["upg_scope"]));
+
+		if (GameControl.upgrade_Cape && GameControl.upgrade_LaserScope && GameControl.upgrade_PowerGlove && GameControl.upgrade_ProPad && GameControl.upgrade_SuperScope)
+		{
+			Achievements.instance.UnlockAchievement("SUPERNERD");
+		}
+
+
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SecretVision : MonoBehaviour
+{
+	void Start ()
+	{
+	
+	}
+	
+	void Update ()
+	{
+	
+	}
+}

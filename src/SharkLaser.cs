@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SharkLAser : MonoBehaviour 
+{
+	/// <summary>
+	/// The laser is removed as soon as no camera renders it.
+	/// </summary>
+	void OnBecameInvisible ()
+	{
+		Destroy(gameObject);
+	}
+}
