@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using InControl;
 
 public class ControlConfigMenu : MenuScript
 {

@@ -2263,7 +2263,7 @@ public class PlayerScript : MonoBehaviour
         // is lost instead.
         if (GameControl.playerHealth > 1 || (avgn1 && avgn1Superscope))
         {
-            if (GameControl.lastDeath == GameControl.Death.nothing)
+            if (GameControl.lastDeath == GameControl.Death.none)
             {
                 GameControl.lastDeath = GameControl.Death.unspecified;
             }
