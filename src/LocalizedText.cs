@@ -41,10 +41,10 @@ public class LocalizedText : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs once after the first scene loads, so the language list is ready before any menu reads
-    /// it.
+    /// Runs once before the first scene loads, so the language list is ready before GameControl's
+    /// Awake and any menu read it.
     /// </summary>
-    [RuntimeInitializeOnLoadMethod()]
+    [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
     public static void SetLanguages()
     {
         languageNames.Clear();

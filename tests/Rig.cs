@@ -18,8 +18,13 @@ public abstract class Rig : IDisposable
 	static Dictionary<FieldInfo, object> initialStatics;
 	protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+	static readonly TextWriter console = Console.Out;
+	/// <summary>What the game logged with Debug.Log during the test.</summary>
+	protected readonly StringWriter log = new StringWriter();
+
 	protected Rig()
 	{
+		Console.SetOut(log);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 		EngineHost.Reset();
 		if (initialStatics == null)
@@ -49,8 +54,57 @@ public abstract class Rig : IDisposable
 		return value;
 	}
 
+	/// <summary>The camera, controls, GameControl and sound effects of StartUp, with no scene load after.</summary>
+	protected static void Core()
+	{
+		EngineHost.SetBuildScenes(StartUp.Scenes());
+		EngineHost.RegisterScene("StartUp", StartUp.BuildCore);
+		EngineHost.LoadFirstScene("StartUp");
+		EngineHost.Step();
+	}
+
+	/// <summary>An inactive object, so inspector values can be set before Awake; SetActive(true) wakes it.</summary>
+	protected static GameObject Inactive(string name, Transform parent = null)
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		if (parent != null) go.transform.parent = parent;
+		return go;
+	}
+
+	protected static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
+
+	/// <summary>Holds the keys for one frame, then releases them and steps the frames given.</summary>
+	protected static void Press(KeyCode key, int after = 1)
+	{
+		EngineHost.Hold(key);
+		EngineHost.Step();
+		EngineHost.Hold();
+		EngineHost.Step(after);
+	}
+
+	/// <summary>A menu as its scene holds it, inactive: its sounds, a text-mesh item prefab and a cursor prefab.</summary>
+	protected static T Menu<T>(string name, Transform parent = null) where T : MenuScript
+	{
+		var go = Inactive(name, parent);
+		var menu = go.AddComponent<T>();
+		menu.sounds = go.AddComponent<AudioSource>();
+		menu.menuItemPrefab = EngineHost.Prefab("Menu Item");
+		menu.menuItemPrefab.AddComponent<tk2dTextMesh>();
+		menu.cursorPrefab = EngineHost.Prefab("Cursor");
+		return menu;
+	}
+
 	public void Dispose()
 	{
+		Console.SetOut(console);
 		EngineHost.Reset();
 		Time.timeScale = 1f;
 		try { Directory.Delete(dataDir, true); } catch (IOException) { }

@@ -520,24 +520,22 @@ namespace UnityEngine
 			sceneLoaded?.Invoke(name);
 		}
 
+		// Scripts are the assemblies built against this engine.
 		static void RunInitializeMethods(RuntimeInitializeLoadType type)
 		{
+			string engine = typeof(EngineHost).Assembly.GetName().Name;
 			var assemblies = AppDomain.CurrentDomain.GetAssemblies().ToList();
 			foreach (var a in assemblies.ToArray())
 				foreach (var r in a.GetReferencedAssemblies())
 					if (!assemblies.Any(x => x.FullName == r.FullName))
 						try { assemblies.Add(Assembly.Load(r)); } catch (Exception) { }
-			foreach (var a in assemblies.Distinct())
-			{
-				Type[] types;
-				try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-				foreach (var t in types)
-					foreach (var m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			foreach (var a in assemblies.Where(x => x.GetReferencedAssemblies().Any(r => r.Name == engine)).Distinct())
+				foreach (var t in a.GetTypes())
+					foreach (var m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
 						var attribute = m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>();
 						if (attribute != null && attribute.loadType == type) Invoke(m, null, new object[0]);
 					}
-			}
 		}
 	}
 

@@ -1,0 +1,71 @@
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : Rig
+{
+	// Job 5: an action is rebound to the next key pressed, Save and Exit keeps the bindings, and a
+	// ReadControls started later uses them.
+	[Fact]
+	public void RebindingIsSavedAndUsedByTheNextReadControls()
+	{
+		Core();
+		var options = Inactive("Options").AddComponent<MainOptions>();
+		var config = Menu<ControlConfigMenu>("Control Config", options.transform);
+		config.controlObject = Object.FindObjectsOfType<ReadControls>()[0];
+		options.menus.Add(Inactive("Main", options.transform));
+		options.menus.Add(config.gameObject);
+		options.gameObject.SetActive(true);
+		options.GoToMenu(1);
+		EngineHost.Step(40);
+
+		Press(KeyCode.Return, 2);
+		Press(KeyCode.K, 2);
+		Assert.Contains("K", config.menuItems[0].GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("K", config.controlObject.characterActions.jump.Bindings[2].Name);
+
+		EngineHost.Step(20);
+		for (int i = 0; i < 15; i++) Press(KeyCode.DownArrow, 6);
+		Assert.Equal(15, config.currentSelection);
+		Press(KeyCode.Return, 2);
+		Assert.True(PlayerPrefs.HasKey("Bindings"));
+		Assert.True(options.menus[0].activeSelf);
+
+		EngineHost.Reset();
+		ReadControls.instance = null;
+		Core();
+		EngineHost.Hold(KeyCode.K);
+		EngineHost.Step();
+		Assert.True(ReadControls.aPress);
+	}
+
+	[Fact]
+	public void EscapeCancelsListeningAndIsNeverBound()
+	{
+		Core();
+		var config = Menu<ControlConfigMenu>("Control Config");
+		config.controlObject = Object.FindObjectsOfType<ReadControls>()[0];
+		config.gameObject.SetActive(true);
+		EngineHost.Step(40);
+		Press(KeyCode.Return, 2);
+		Press(KeyCode.Escape, 2);
+		Press(KeyCode.K, 2);
+		Assert.Equal(2, config.controlObject.characterActions.jump.Bindings.Count);
+	}
+
+	// Job 4 and 33: left and right on Language load the next language's table.
+	[Fact]
+	public void OptionsMenuLoadsTheNextLanguage()
+	{
+		Core();
+		var menu = Menu<OptionsMenu>("Options Menu", new GameObject("Options").transform);
+		menu.masterMixer = GameControl.instance.masterMixer;
+		menu.descriptionText = Child(menu.gameObject, "Description").AddComponent<tk2dTextMesh>();
+		menu.volumeChangeIncrement = 5;
+		menu.gameObject.SetActive(true);
+		EngineHost.Step(40);
+		Press(KeyCode.RightArrow, 2);
+		Assert.Equal("french", GameControl.language);
+		Assert.Equal("Facile", GameControl.difficultyNames[1]);
+		Assert.True(GameControl.options.languageChanged);
+	}
+}
