@@ -167,10 +167,10 @@ public class CameraScript : MonoBehaviour {
 
 	void ClampTargetPosition () {
 		//Hard camera limits are obstructions the camera can never pass.
-		RaycastHit2D topBarrier = Physics2D.Raycast(transform.position, Vector2.up, tilemap.width, 1 << LayerMask.NameToLayer("HardCameraLimits"));
-		RaycastHit2D bottomBarrier = Physics2D.Raycast(transform.position, -Vector2.up, tilemap.width, 1 << LayerMask.NameToLayer("HardCameraLimits"));
-		RaycastHit2D leftBarrier = Physics2D.Raycast(transform.position, -Vector2.right, tilemap.height, 1 << LayerMask.NameToLayer("HardCameraLimits"));
-		RaycastHit2D rightBarrier = Physics2D.Raycast(transform.position, Vector2.right, tilemap.height, 1 << LayerMask.NameToLayer("HardCameraLimits"));
+		RaycastHit2D topBarrier = Physics2D.Raycast(transform.position, Vector2.up, tilemap.height, 1 << LayerMask.NameToLayer("HardCameraLimits"));
+		RaycastHit2D bottomBarrier = Physics2D.Raycast(transform.position, -Vector2.up, tilemap.height, 1 << LayerMask.NameToLayer("HardCameraLimits"));
+		RaycastHit2D leftBarrier = Physics2D.Raycast(transform.position, -Vector2.right, tilemap.width, 1 << LayerMask.NameToLayer("HardCameraLimits"));
+		RaycastHit2D rightBarrier = Physics2D.Raycast(transform.position, Vector2.right, tilemap.width, 1 << LayerMask.NameToLayer("HardCameraLimits"));
 		
 		hardLimits.yMax = topBarrier.collider != null ? topBarrier.transform.position.y - bounds.height / 2 : tilemap.transform.position.y + tilemap.height - bounds.height / 2;
 		hardLimits.yMin = bottomBarrier.collider != null ? bottomBarrier.transform.position.y + bounds.height / 2 : tilemap.transform.position.y + bounds.height / 2;

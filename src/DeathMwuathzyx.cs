@@ -236,9 +236,9 @@ public class DeathMwuathzyx : MonoBehaviour
 		yield return StartCoroutine(DialogueScript.instance.WaitForText(false));
 
 		DialogueScript.instance.DisplayText(new Dialogue(LocalizedText.strings["name_fred"], Colors.SlateGray, Colors.DarkSlateGray, LocalizedText.strings["final-15"]));
-		// Two lines queued back to back; the WaitForText(true) waits below differ from the earlier
-		// false ones.
-		DialogueScript.instance.DisplayText(new Dialogue(LocalizedText.strings["name_fred"], Colors.SlateGray, Colors.DarkSlateGray, LocalizedText.strings["final-16"]));
+		// The second line is queued behind the first; the WaitForText(true) waits below differ from
+		// the earlier false ones.
+		DialogueScript.instance.AddText(new Dialogue(LocalizedText.strings["name_fred"], Colors.SlateGray, Colors.DarkSlateGray, LocalizedText.strings["final-16"]));
 		yield return StartCoroutine(DialogueScript.instance.WaitForText(true));
 
 		DialogueScript.instance.DisplayText(new Dialogue(LocalizedText.strings["final-17"],false));

@@ -343,7 +343,7 @@ public class EnemyScript : MonoBehaviour {
 				//Only do so much damage
 	            health -= GameControl.bulletStrength * 24;
 	            if (affectOtherEnemy != null)
-	            	affectOtherEnemy.SendMessage("TakeDamage", 2);
+	            	affectOtherEnemy.SendMessage("TakeDamage", 2f);
 				exploded = true;
 				OnBulletHit(PlayerScript.instance.gameObject);
 			}
@@ -589,7 +589,7 @@ public class EnemyScript : MonoBehaviour {
 		}
 	}
 
-	/// <summary> Explosions that dot the boss for a death animation, only within its bounds </summary>
+	/// <summary> Explosions that dot the boss for a death animation, within its bounds, or up to 1.5 from it without a collider </summary>
 	System.Collections.IEnumerator BossExplosions() {
 		// Loops until the object is deactivated, about nine bursts per second, each effect scaled
 		// by 1 to 2.
@@ -601,8 +601,8 @@ public class EnemyScript : MonoBehaviour {
 	                position.x = Random.Range(collider.bounds.min.x, collider.bounds.max.x);
 	                position.y = Random.Range(collider.bounds.min.y, collider.bounds.max.y);
 	            } else {
-	                position.x = Random.Range(-1.5f, 1.5f);
-	                position.y = Random.Range(-1.5f, 1.5f);
+	                position.x += Random.Range(-1.5f, 1.5f);
+	                position.y += Random.Range(-1.5f, 1.5f);
 	            }
 
 				foreach (GameObject deathEffect in deathEffects) {

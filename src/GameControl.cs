@@ -583,7 +583,7 @@ public class GameControl : MonoBehaviour {
 
 	    avgn1totalDeaths = 0;
 		shitPickles = new bool[8];
-		futureNerds = new bool[8];
+		futureNerds = new bool[9];
 		avgn1Characters = new bool[4];
 		avgn1TotalPlayTime = 0;
 		towerTotalPlayTime = 0;

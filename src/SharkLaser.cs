@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class SharkLAser : MonoBehaviour 
+public class SharkLaser : MonoBehaviour 
 {
 	/// <summary>
 	/// The laser is removed as soon as no camera renders it.

@@ -20,6 +20,7 @@ public class StartUpTests : Rig
 		GameControl.upgrade_Cape = true;
 		Press(KeyCode.F2);
 		Assert.False(GameControl.upgrade_Cape);
+		Assert.Equal(9, GameControl.futureNerds.Length);
 		Assert.Equal("StartUp", Scene);
 		EngineHost.Step(3);
 		Assert.Equal("Title", Scene);

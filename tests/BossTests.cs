@@ -1,0 +1,78 @@
+using UnityEngine;
+using Xunit;
+
+public class BossTests : LevelRig
+{
+	// Job 27: the tower's last hit completes the level, then the credits roll in the scene.
+	[Fact]
+	public void FinishingTheRabbitCompletesTheTowerAndRollsTheCredits()
+	{
+		Level();
+		GameControl.currentLevel = new Vector2(9, 5);
+		GameControl.totalSceneTime = 0;
+		var rabbit = Inactive("Rabbit");
+		rabbit.AddComponent<AudioSource>();
+		rabbit.AddComponent<BoxCollider2D>();
+		var enemy = rabbit.AddComponent<EnemyScript>();
+		enemy.health = 1;
+		rabbit.SetActive(true);
+		var endingObject = Inactive("Ending");
+		var ending = endingObject.AddComponent<FinishHimEnding>();
+		ending.rabbitEnemy = enemy;
+		ending.finishHimText = Child(endingObject, "Finish Him");
+		ending.yikes = Child(endingObject, "Yikes");
+		ending.credits = Inactive("Credits", endingObject.transform);
+		ending.healthBar = Child(endingObject, "Health Bar");
+		endingObject.SetActive(true);
+		EngineHost.Step(30);
+		Assert.True(ending.finishHimText.activeSelf);
+
+		rabbit.SendMessage("OnBulletHit", player.gameObject);
+		EngineHost.Step(5);
+		Assert.True(GameControl.levelsCompleted[9, 5]);
+		Assert.Contains("Achievement unlocked: TOWER", log.ToString());
+		EngineHost.Step(60 * 30);
+		Assert.True(ending.credits.activeSelf);
+		Assert.False(MusicPlayer.instance.music.loop);
+	}
+
+	// Job 27: the final boss's cutscene shows each of its lines, the two queued ones included.
+	[Fact]
+	public void FinalBossCutSceneShowsEveryLine()
+	{
+		Level();
+		GameControl.previousScene = 5;
+		var boss = Inactive("Death Mwuathzyx");
+		boss.transform.position = new Vector3(8, 0, 0);
+		boss.AddComponent<Animator>();
+		boss.AddComponent<GiantBody>();
+		var script = boss.AddComponent<DeathMwuathzyx>();
+		script.health = 100;
+		script.magnet = Inactive("Magnet").AddComponent<Magnet>();
+		script.magnet.gameObject.AddComponent<MovingPlatformScript>();
+		script.magnet.gameObject.SetActive(true);
+		script.spawnerTube = new GameObject("Spawner Tube").transform;
+		script.spawnerTube.gameObject.AddComponent<MovingPlatformScript>();
+		script.enemySpawner = script.spawnerTube.gameObject.AddComponent<Spawner>();
+		script.enemySpawner.active = false;
+		var bar = Inactive("Boss Bar");
+		script.healthBar = bar.AddComponent<BossHealthBar>();
+		script.healthBar.healthBar = Part<tk2dTiledSprite>(bar, "Health");
+		script.healthBar.lostHealthBar = Part<tk2dTiledSprite>(bar, "Lost");
+		bar.SetActive(true);
+		script.critic = Child(boss, "Critic");
+		script.magnetPosition = script.spawnerTubePosition = new Vector3(100, 100, 0);
+		boss.SetActive(true);
+
+		var text = DialogueScript.instance.GetComponent<tk2dTextMesh>();
+		var shown = new System.Collections.Generic.HashSet<string>();
+		for (int frame = 0; frame < 60 * 60 && script.playingCutscene | frame < 2; frame++)
+		{
+			EngineHost.Step();
+			shown.Add(text.text);
+		}
+		Assert.False(script.playingCutscene);
+		for (int line = 1; line <= 17; line++)
+			Assert.Contains(shown, t => t.EndsWith("final-" + line));
+	}
+}
