@@ -9,6 +9,7 @@ public abstract class LevelRig : Rig
 	protected PlayerScript player;
 	protected CameraScript cameraScript;
 	protected GameObject floor;
+	protected CharacterHeads heads;
 
 	protected static T Part<T>(GameObject parent, string name) where T : Component
 	{
@@ -97,6 +98,13 @@ public abstract class LevelRig : Rig
 		player.groundedLayerMask = LayerMask.GetMask("Default", "Obstacle");
 
 		var camera = Camera.main.gameObject;
+		if (avgn1)
+		{
+			// The second campaign's HUD of heads, under the camera.
+			heads = Child(camera, "Heads").AddComponent<CharacterHeads>();
+			heads.heads = new tk2dSprite[4];
+			for (int i = 0; i < 4; i++) heads.heads[i] = Child(heads.gameObject, "Head " + i).AddComponent<tk2dSprite>();
+		}
 		camera.transform.position = new Vector3(0, 3, -10);
 		camera.AddComponent<AudioSource>();
 		cameraScript = camera.AddComponent<CameraScript>();
@@ -107,6 +115,19 @@ public abstract class LevelRig : Rig
 		cameraScript.offset = new Vector2(0, 3);
 		go.SetActive(true);
 		EngineHost.Step(30);
+	}
+
+	/// <summary>A trigger on the Items layer with its sprite, as pickups are made; T wakes once activated.</summary>
+	protected static T Item<T>(string name, Vector2 position) where T : Component
+	{
+		var go = Inactive(name);
+		go.layer = LayerMask.NameToLayer("Items");
+		go.transform.position = position;
+		go.AddComponent<BoxCollider2D>().isTrigger = true;
+		Part<tk2dSprite>(go, "Sprite");
+		var item = go.AddComponent<T>();
+		go.SetActive(true);
+		return item;
 	}
 
 	// The dialogue box: text, letter sound and the box graphic it grows.

@@ -26,3 +26,245 @@ public class PlayerTests : LevelRig
 		Assert.Equal(0, player.transform.position.y, 1);
 	}
 }
+
+public class PlayerJobTests : LevelRig
+{
+	static int Bullets() { return Object.FindObjectsOfType<BulletScript>().Length; }
+
+	// Job 11: a shot fires one bullet, three with the double-shot upgrade, and bullets hit enemies.
+	[Fact]
+	public void ShootingFiresBulletsByWeaponLevel()
+	{
+		Level();
+		Press(KeyCode.X, 2);
+		Assert.Equal(1, Bullets());
+		EngineHost.Step(70);
+		Assert.Equal(0, Bullets());
+		player.weaponUpgrade = 1;
+		Press(KeyCode.X, 2);
+		Assert.Equal(3, Bullets());
+	}
+
+	// Job 12: touching the cape collects it, saves it and shows the upgrade lines.
+	[Fact]
+	public void CapeUpgradeIsCollectedAndSaved()
+	{
+		Level();
+		var cape = Item<CapeUpgrade>("Cape", new Vector2(2, 0.75f));
+		EngineHost.Hold(KeyCode.RightArrow);
+		EngineHost.Step(30);
+		Assert.True(GameControl.upgrade_Cape);
+		Assert.True(cape == null);
+		GameControl.LoadData();
+		Assert.True(GameControl.saveGames[GameControl.saveSlot].upgrade_Cape);
+		Assert.Equal(LocalizedText.strings["name_upgrade"], DialogueScript.instance.dialogueQueue[0].character);
+	}
+
+	// Job 13: a beer adds one health up to the most.
+	[Fact]
+	public void BeerAddsHealth()
+	{
+		Level();
+		GameControl.playerHealth = 1;
+		Item<AddHealth>("Beer", new Vector2(0, 0.75f));
+		EngineHost.Step(5);
+		Assert.Equal(2, GameControl.playerHealth);
+	}
+
+	// Job 14: the item button drinks the keg back to full health, and the empty keg is gone.
+	[Fact]
+	public void KegRefillsHealth()
+	{
+		Level();
+		var go = Inactive("Inventory");
+		go.AddComponent<AudioSource>();
+		var box = go.AddComponent<InventoryBox>();
+		box.itemSprite = Child(go, "Item").AddComponent<tk2dSprite>();
+		box.ammoCounter = Child(go, "Ammo").AddComponent<tk2dTextMesh>();
+		box.key = Child(go, "Key").AddComponent<tk2dSprite>();
+		box.currentItem = InventoryBox.Item.Keg;
+		box.ammo = 1;
+		go.SetActive(true);
+		GameControl.playerHealth = 1;
+		EngineHost.Step();
+		Assert.Equal("inventory-keg", box.itemSprite.CurrentSprite.name);
+		Press(KeyCode.V, 120);
+		Assert.Equal(GameControl.maxHealth, GameControl.playerHealth);
+		Assert.Equal(0, box.ammo);
+	}
+
+	// Job 16: an instant-death block kills the player and the stage reloads.
+	[Fact]
+	public void InstantDeathKillsAndReloads()
+	{
+		Level();
+		var block = Block("Spikes", new Vector2(2, 0.5f), Vector2.one, "Hazards");
+		block.tag = "Instant Death";
+		block.GetComponent<BoxCollider2D>().isTrigger = true;
+		EngineHost.Hold(KeyCode.RightArrow);
+		EngineHost.Step(30);
+		Assert.True(player.isDead);
+		Assert.Equal(1, GameControl.levelDeaths);
+		Assert.Equal(GameControl.Death.deathBlock, GameControl.lastDeath);
+		EngineHost.Step(60);
+		Assert.True(player == null);
+		Assert.Equal("StartUp", Scene);
+	}
+
+	// Job 18: in the gravity-flip mode a jump turns gravity over, and the first hint is shown.
+	[Fact]
+	public void JumpFlipsGravityInFlipMode()
+	{
+		Level();
+		var flip = Inactive("Flip Mode");
+		flip.AddComponent<VVVVVVMode>().player = player;
+		flip.SetActive(true);
+		Press(KeyCode.Z, 3);
+		Assert.True(player.reverseGravity);
+		Assert.True(Physics2D.gravity.y > 0);
+		Assert.EndsWith(LocalizedText.strings["vvv-1"], DialogueScript.instance.dialogueQueue[0].text);
+	}
+
+	// Job 19: running into a surfboard mounts it and starts the shoot-'em-up.
+	[Fact]
+	public void SurfboardStartsTheShmup()
+	{
+		Level();
+		var board = Block("Surfboard", new Vector2(3, 0.5f), Vector2.one);
+		Part<tk2dSprite>(board, "Sprite");
+		board.AddComponent<Surfboard>().flyingSpeed = 5;
+		EngineHost.Hold(KeyCode.RightArrow);
+		EngineHost.Step(40);
+		Assert.Equal(PlayerScript.State.Shmup, player.state);
+		Assert.Equal(board.GetComponent<Surfboard>(), Surfboard.currentSurfboard);
+		Assert.Equal(CameraScript.CameraMode.AutoScroll, cameraScript.currentMode);
+	}
+
+	// Job 20: a checkpoint becomes the respawn point, and the last life lost ends in Game Over.
+	[Fact]
+	public void CheckpointThenGameOver()
+	{
+		Level();
+		var checkpoint = Inactive("Checkpoint");
+		checkpoint.transform.position = new Vector3(2, 0.5f, 0);
+		checkpoint.AddComponent<BoxCollider2D>().isTrigger = true;
+		checkpoint.AddComponent<AudioSource>();
+		checkpoint.AddComponent<Animator>();
+		Part<tk2dSpriteAnimator>(checkpoint, "Toaster");
+		var script = checkpoint.AddComponent<CheckpointScript>();
+		script.checkpointText = Child(checkpoint, "Text");
+		script.checkpointText.AddComponent<tk2dTextMesh>();
+		checkpoint.SetActive(true);
+		EngineHost.Hold(KeyCode.RightArrow);
+		EngineHost.Step(30);
+		Assert.Equal(checkpoint.transform.position, GameControl.respawnPoint.position);
+
+		GameControl.difficulty = 4;
+		GameControl.playerLives = 0;
+		player.KillPlayer();
+		EngineHost.Step(90);
+		Assert.Equal("Game Over", Scene);
+		Assert.Equal(GameControl.startLives, GameControl.playerLives);
+	}
+
+	// Job 21: the level end shows the clear screen, which keeps the best time, and the stage-clear
+	// animation's end marks the level completed.
+	[Fact]
+	public void LevelEndRecordsTheBestTime()
+	{
+		Level();
+		GameControl.currentLevel = new Vector2(1, 1);
+		var clear = Inactive("Clear Screen");
+		var stats = clear.AddComponent<WorldComplete>();
+		stats.statsText = Child(clear, "Stats").AddComponent<tk2dTextMesh>();
+		stats.newRecordText = Child(clear, "New Record");
+		stats.perfectText = Child(clear, "Perfect");
+		var end = Block("Level End", new Vector2(3, 0.5f), Vector2.one);
+		end.GetComponent<BoxCollider2D>().isTrigger = true;
+		end.AddComponent<LevelEndTrigger>().clearScreen = clear;
+		GameControl.totalSceneTime = 75;
+		EngineHost.Hold(KeyCode.RightArrow);
+		EngineHost.Step(30);
+		Assert.True(clear.activeSelf);
+		Assert.InRange(GameControl.bestTimes[1, 1], 75, 75.6f);
+		Assert.StartsWith("TIME: 01:15.", stats.statsText.text);
+		Assert.True(GameControl.perfectLevels[1, 1]);
+
+		clear.SendMessage("StageFinish");
+		Assert.True(GameControl.levelsCompleted[1, 1]);
+		EngineHost.Step(40);
+		Assert.Equal("Stage Clear", Scene);
+	}
+
+	// Job 21: landing on the plunger holds the player, blows the level up, then shows the clear screen.
+	[Fact]
+	public void PlungerBlowsUpTheLevel()
+	{
+		Level();
+		var clear = Inactive("Clear Screen");
+		var plunger = Block("Plunger", new Vector2(3, 0.5f), Vector2.one);
+		plunger.GetComponent<BoxCollider2D>().isTrigger = true;
+		plunger.AddComponent<Plunger>().clearScreen = clear;
+		plunger.GetComponent<Plunger>().explosion = EngineHost.Prefab("Explosion");
+		EngineHost.Hold(KeyCode.RightArrow);
+		EngineHost.Step(30);
+		Assert.True(Plunger.onPlunger);
+		Assert.Equal(0, player.body.velocity.x);
+		EngineHost.Step(60);
+		Assert.True(Plunger.stageExploding);
+		EngineHost.Step(120);
+		Assert.False(Plunger.stageExploding);
+		Assert.True(Plunger.levelJustBeaten);
+		Assert.True(clear.activeSelf);
+	}
+
+	// Job 29: meeting G Guy unlocks him, and the right bumper switches to him.
+	[Fact]
+	public void GGuyJoinsAndTheBumperSwitchesToHim()
+	{
+		Level(avgn1: true);
+		var unlock = Block("G Guy Unlock", new Vector2(1, 0.5f), Vector2.one);
+		unlock.GetComponent<BoxCollider2D>().isTrigger = true;
+		var gGuy = Part<tk2dSpriteAnimator>(unlock, "G Guy");
+		gGuy.transform.position = new Vector3(50, 0, 0);
+		var script = unlock.AddComponent<GGuyUnlock>();
+		script.gGuyAnimation = gGuy;
+		script.effect = EngineHost.Prefab("Effect");
+		script.prompt = Child(unlock, "Prompt");
+		EngineHost.Hold(KeyCode.RightArrow);
+		EngineHost.Step(10);
+		EngineHost.Hold();
+		EngineHost.Step(60 * 10);
+		Assert.True(GameControl.avgn1Characters[1]);
+		Assert.Equal(PlayerScript.State.Normal, player.state);
+		Press(KeyCode.W, 2);
+		Assert.Equal(1, PlayerScript.currentCharacter);
+		Assert.Equal(Color.white, heads.heads[1].color);
+		Assert.Equal(Color.black, heads.heads[2].color);
+	}
+
+	// Job 31: one beer icon a health point.
+	[Fact]
+	public void HealthIconsFollowHealth()
+	{
+		Level();
+		var go = Inactive("Health");
+		var counter = go.AddComponent<HealthCounterScript>();
+		counter.healthIcon = Part<tk2dSprite>(go, "Beer");
+		go.SetActive(true);
+		GameControl.playerHealth = 3;
+		EngineHost.Step(2);
+		Assert.Equal(3, counter.healthIcons.Count);
+	}
+
+	// Job 34: the timer adds play time to the campaign being played.
+	[Fact]
+	public void TimerCountsTheCampaignsPlayTime()
+	{
+		Level(avgn1: true);
+		new GameObject("Timer").AddComponent<Timer>();
+		EngineHost.Step(60);
+		Assert.Equal(1, GameControl.avgn1TotalPlayTime, 1);
+		Assert.Equal(0, GameControl.totalPlayTime);
+	}
+}
