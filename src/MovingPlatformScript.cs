@@ -2,9 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// Swings the object about its rest point: x by sin(phase) * xDistance and y by sin(phase) *
-/// yDistance, each phase advancing by its speed every second. Speeds and distances may change every
-/// frame without a jump, since only the change of offset is applied; a distance of 0 brings that
-/// axis back to rest. The rest point is taken when the script is first enabled.
+/// yDistance, each phase advancing by its speed every second. Speeds may change every frame without
+/// a jump, and a distance eased over frames moves it smoothly, since only the change of offset is
+/// applied; a distance of 0 brings that axis back to rest. The rest point is taken when the script
+/// is first enabled.
 /// </summary>
 public class MovingPlatformScript : MonoBehaviour
 {

@@ -28,9 +28,17 @@ public abstract class LevelRig : Rig
 		return block;
 	}
 
+	/// <summary>The level is the first scene, so a restart of the stage builds it again.</summary>
 	protected void Level(bool avgn1 = false)
 	{
-		Core();
+		EngineHost.SetBuildScenes(StartUp.Scenes());
+		EngineHost.RegisterScene("StartUp", () => { StartUp.BuildCore(); BuildLevel(avgn1); });
+		EngineHost.LoadFirstScene("StartUp");
+		EngineHost.Step(31);
+	}
+
+	void BuildLevel(bool avgn1)
+	{
 		var tilemap = new GameObject("Tilemap").AddComponent<tk2dTileMap>();
 		tilemap.transform.position = new Vector3(-20, -10, 0);
 		tilemap.width = 200;
@@ -114,7 +122,6 @@ public abstract class LevelRig : Rig
 		cameraScript.currentMode = CameraScript.CameraMode.HorizontalOnly;
 		cameraScript.offset = new Vector2(0, 3);
 		go.SetActive(true);
-		EngineHost.Step(30);
 	}
 
 	/// <summary>A trigger on the Items layer with its sprite, as pickups are made; T wakes once activated.</summary>

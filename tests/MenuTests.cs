@@ -38,8 +38,9 @@ public class MenuTests : Rig
 		Assert.True(ReadControls.aPress);
 	}
 
+	// Escape cancels listening and is never bound; a key taken from another action leaves it.
 	[Fact]
-	public void EscapeCancelsListeningAndIsNeverBound()
+	public void EscapeCancelsListeningAndADuplicateMoves()
 	{
 		Core();
 		var config = Menu<ControlConfigMenu>("Control Config");
@@ -49,7 +50,12 @@ public class MenuTests : Rig
 		Press(KeyCode.Return, 2);
 		Press(KeyCode.Escape, 2);
 		Press(KeyCode.K, 2);
-		Assert.Equal(2, config.controlObject.characterActions.jump.Bindings.Count);
+		var actions = config.controlObject.characterActions;
+		Assert.Equal(2, actions.jump.Bindings.Count);
+		Press(KeyCode.Return, 20);
+		Press(KeyCode.X, 2);
+		Assert.Equal("X", actions.jump.Bindings[2].Name);
+		Assert.Empty(actions.shoot.Bindings);
 	}
 
 	// Job 4 and 33: left and right on Language load the next language's table.

@@ -107,8 +107,9 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(1, GameControl.levelDeaths);
 		Assert.Equal(GameControl.Death.deathBlock, GameControl.lastDeath);
 		EngineHost.Step(60);
-		Assert.True(player == null);
 		Assert.Equal("StartUp", Scene);
+		Assert.False(PlayerScript.instance.isDead);
+		Assert.Equal(1, GameControl.levelDeaths);
 	}
 
 	// Job 18: in the gravity-flip mode a jump turns gravity over, and the first hint is shown.
@@ -157,7 +158,16 @@ public class PlayerJobTests : LevelRig
 		checkpoint.SetActive(true);
 		EngineHost.Hold(KeyCode.RightArrow);
 		EngineHost.Step(30);
+		EngineHost.Hold();
 		Assert.Equal(checkpoint.transform.position, GameControl.respawnPoint.position);
+
+		// Below difficulty 3 a death restarts the stage, even out of lives, at the checkpoint.
+		GameControl.playerLives = -1;
+		player.KillPlayer();
+		EngineHost.Step(70);
+		Assert.Equal("StartUp", Scene);
+		Assert.Equal(2, PlayerScript.instance.transform.position.x, 3);
+		player = PlayerScript.instance;
 
 		GameControl.difficulty = 4;
 		GameControl.playerLives = 0;
