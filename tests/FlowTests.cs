@@ -35,13 +35,7 @@ public class FlowTests : LevelRig
 	[Fact]
 	public void OptionsLowerTheSoundVolume()
 	{
-		Core();
-		var menu = Menu<OptionsMenu>("Options Menu", new GameObject("Options").transform);
-		menu.masterMixer = GameControl.instance.masterMixer;
-		menu.descriptionText = Child(menu.gameObject, "Description").AddComponent<tk2dTextMesh>();
-		menu.volumeChangeIncrement = 5;
-		menu.gameObject.SetActive(true);
-		EngineHost.Step(40);
+		var menu = MenuTests.OptionsMenu();
 		Press(KeyCode.DownArrow, 6);
 		Press(KeyCode.LeftArrow, 6);
 		Assert.Equal(-5, GameControl.options.soundVolume);

@@ -62,6 +62,16 @@ public class MenuTests : Rig
 	[Fact]
 	public void OptionsMenuLoadsTheNextLanguage()
 	{
+		var menu = OptionsMenu();
+		Press(KeyCode.RightArrow, 2);
+		Assert.Equal("french", GameControl.language);
+		Assert.Equal("Facile", GameControl.difficultyNames[1]);
+		Assert.True(GameControl.options.languageChanged);
+	}
+
+	/// <summary>StartUp's objects and the options menu under its parent, opened half a second ago.</summary>
+	internal static OptionsMenu OptionsMenu()
+	{
 		Core();
 		var menu = Menu<OptionsMenu>("Options Menu", new GameObject("Options").transform);
 		menu.masterMixer = GameControl.instance.masterMixer;
@@ -69,9 +79,6 @@ public class MenuTests : Rig
 		menu.volumeChangeIncrement = 5;
 		menu.gameObject.SetActive(true);
 		EngineHost.Step(40);
-		Press(KeyCode.RightArrow, 2);
-		Assert.Equal("french", GameControl.language);
-		Assert.Equal("Facile", GameControl.difficultyNames[1]);
-		Assert.True(GameControl.options.languageChanged);
+		return menu;
 	}
 }

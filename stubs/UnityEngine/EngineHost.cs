@@ -174,7 +174,7 @@ namespace UnityEngine
 				if (!go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) found.Add(go);
 				foreach (var c in go.components)
-					if (!c.destroyed && type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+					if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
 			}
 			return found;
 		}
