@@ -22,7 +22,7 @@ namespace UnityEngine
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> methodCache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
 		internal static readonly List<string> buildScenes = new List<string>();
 		internal static HashSet<KeyCode> heldKeys = new HashSet<KeyCode>(), currentKeys = new HashSet<KeyCode>(), previousKeys = new HashSet<KeyCode>();
-		internal static bool makingPrefab, firstSceneLoaded;
+		internal static bool firstSceneLoaded;
 		internal static int activeScene = -1, pendingScene = -1;
 		internal static float time, fixedTime, deltaTime, realtime, timeSinceLevelLoad, timeScale = 1f;
 		internal static bool inFixedStep;
@@ -328,7 +328,7 @@ namespace UnityEngine
 			bool standIn = IsStandIn(src.GetType());
 			for (var t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (standIn || (f.IsPublic && !f.IsInitOnly && !f.IsNotSerialized))
+					if (standIn || (f.IsPublic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))))
 						f.SetValue(dst, Remap(f.GetValue(src), map));
 		}
 
