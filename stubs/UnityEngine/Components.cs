@@ -15,8 +15,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, panStereo;
-		public bool loop, ignoreListenerPause, bypassEffects, bypassListenerEffects, mute;
-		public AudioMixerGroup outputAudioMixerGroup;
+		public bool loop, ignoreListenerPause, bypassEffects, bypassListenerEffects;
 		/// <summary>Every clip started on this source, in order (stand-in record).</summary>
 		public readonly List<AudioClip> played = new List<AudioClip>();
 		bool playing;
@@ -144,9 +143,6 @@ namespace UnityEngine
 		public int emitted;
 		public EmissionModule emission { get { return new EmissionModule(this); } }
 		public void Emit(int count) { emitted += count; }
-		public void Play() { emitting = true; }
-		public void Stop() { emitting = false; }
-		public bool isEmitting { get { return emitting; } }
 
 		public struct EmissionModule
 		{
@@ -159,8 +155,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-	public class AudioMixerGroup : Object { }
-
 	public class AudioMixer : Object
 	{
 		readonly Dictionary<string, float> values = new Dictionary<string, float>();

@@ -13,7 +13,7 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float gravityScale = 1f, mass = 1f, angularVelocity;
+		public float gravityScale = 1f, mass = 1f;
 		public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
 		public RigidbodyInterpolation2D interpolation;
 		public CollisionDetectionMode2D collisionDetectionMode;
@@ -69,18 +69,15 @@ namespace UnityEngine
 		}
 	}
 
-	public class Joint2D : Behaviour { public Rigidbody2D connectedBody; }
+	public class Joint2D : Behaviour { }
 	public class HingeJoint2D : Joint2D { }
 	public class SpringJoint2D : Joint2D { }
 
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Vector2 relativeVelocity { get; internal set; }
 	}
 
 	public struct RaycastHit2D
@@ -114,7 +111,6 @@ namespace UnityEngine
 		}
 
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignored[layer1, layer2] = ignored[layer2, layer1] = ignore; }
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored[layer1, layer2]; }
 
 		static Collider2D[] ActiveColliders()
 		{
@@ -223,8 +219,7 @@ namespace UnityEngine
 		static void SendCollision(Collider2D to, Collider2D other)
 		{
 			if (to == null || other == null) return;
-			var rb = to.attachedRigidbody;
-			var collision = new Collision2D { collider = other, otherCollider = to, relativeVelocity = (other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector2.zero) - (rb != null ? rb.velocity : Vector2.zero) };
+			var collision = new Collision2D { collider = other };
 			foreach (var go in Receivers(to).ToArray())
 				if (go != null) go.SendMessage("OnCollisionEnter2D", collision, SendMessageOptions.DontRequireReceiver);
 		}

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float realtimeSinceStartup { get { return EngineHost.realtime; } }
 		public static float timeSinceLevelLoad { get { return EngineHost.timeSinceLevelLoad; } }
-		public static int frameCount { get { return EngineHost.frameCount; } }
 		public static float timeScale { get { return EngineHost.timeScale; } set { EngineHost.timeScale = Math.Max(0f, value); } }
 	}
 
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return EngineHost.currentKeys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return EngineHost.currentKeys.Contains(key) && !EngineHost.previousKeys.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !EngineHost.currentKeys.Contains(key) && EngineHost.previousKeys.Contains(key); }
-		public static bool anyKeyDown { get { foreach (var k in EngineHost.currentKeys) if (!EngineHost.previousKeys.Contains(k)) return true; return false; } }
 		/// <summary>The keys down this frame (for input plug-ins that listen for any key).</summary>
 		public static IEnumerable<KeyCode> keysHeld { get { return EngineHost.currentKeys; } }
 	}
@@ -112,13 +110,11 @@ namespace UnityEngine
 			all[key] = value;
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(all));
 		}
-		public static void Save() { }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Out.WriteLine(message); }
 		public static void LogError(object message) { Console.Error.WriteLine(message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
@@ -211,12 +207,11 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Events
 {
+	/// <summary>Its listeners are set in scenes, which are not written, so it calls none.</summary>
 	[Serializable]
 	public class UnityEvent
 	{
-		readonly List<Action> listeners = new List<Action>();
-		public void AddListener(Action call) { listeners.Add(call); }
-		public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+		public void Invoke() { }
 	}
 }
 
