@@ -10,9 +10,15 @@ public class Switch : MonoBehaviour
 	public string onSprite;
 	public string offSprite;
 
+	tk2dSprite sprite;
+
+	void Awake()
+	{
+		sprite = GetComponentInChildren<tk2dSprite> ();
+	}
+
 	public virtual void Update()
 	{
-		tk2dSprite sprite = GetComponentInChildren<tk2dSprite> ();
 		string spriteName = on ? onSprite : offSprite;
 		if (sprite != null && spriteName != "")
 			sprite.SetSprite (spriteName);
