@@ -106,16 +106,12 @@ public class FlowTests : LevelRig
 	public void PauseAndQuitToTheMap()
 	{
 		Level();
-		var pause = Menu<PauseMenu>("Pause Menu", cameraScript.pauseScreen.transform);
-		pause.gameObject.SetActive(true);
-		GameControl.currentLevel = new Vector2(3, 2);
-		Press(KeyCode.Return);
-		Assert.True(GameControl.gamePaused);
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(cameraScript.pauseScreen.activeSelf);
-		EngineHost.Step(40);
-		Press(KeyCode.DownArrow, 6);
-		Press(KeyCode.Z);
+		PauseAndQuit(new Vector2(3, 2), () =>
+		{
+			Assert.True(GameControl.gamePaused);
+			Assert.Equal(0, Time.timeScale);
+			Assert.True(cameraScript.pauseScreen.activeSelf);
+		});
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal("Map", Scene);
 	}

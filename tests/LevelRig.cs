@@ -137,6 +137,18 @@ public abstract class LevelRig : Rig
 		return item;
 	}
 
+	/// <summary>In the level at currentLevel, start opens the pause menu and its second item quits.</summary>
+	protected void PauseAndQuit(Vector2 level, System.Action whilePaused = null)
+	{
+		Menu<PauseMenu>("Pause Menu", cameraScript.pauseScreen.transform).gameObject.SetActive(true);
+		GameControl.currentLevel = level;
+		Press(KeyCode.Return);
+		whilePaused?.Invoke();
+		EngineHost.Step(40);
+		Press(KeyCode.DownArrow, 6);
+		Press(KeyCode.Z);
+	}
+
 	// The dialogue box: text, letter sound and the box graphic it grows.
 	protected static DialogueScript Dialogue()
 	{

@@ -25,13 +25,8 @@ public class RuleTests : LevelRig
 	public void PauseQuitGoesToTheCampaignsHub(int world, int stage, string hub)
 	{
 		Level();
-		var pause = Menu<PauseMenu>("Pause Menu", cameraScript.pauseScreen.transform);
-		pause.gameObject.SetActive(true);
-		GameControl.currentLevel = new Vector2(world, stage);
 		Tutorial.allowQuit = false;
-		Press(KeyCode.Return, 40);
-		Press(KeyCode.DownArrow, 6);
-		Press(KeyCode.Z);
+		PauseAndQuit(new Vector2(world, stage));
 		Assert.Equal(hub, Scene);
 	}
 
@@ -138,8 +133,7 @@ public class RuleTests : LevelRig
 	public void PastedSaveDoesNotShareProgress()
 	{
 		Core();
-		var slot = new SaveData.SaveGame { saved = true, difficulty = 2, levelsCompleted = new bool[10, 7], bestTimes = new float[10, 7], perfectLevels = new bool[10, 7], nerdCarts = new bool[10, 7, 4], avgn1Characters = new bool[4], futureNerds = new bool[9], shitPickles = new bool[8] };
-		GameControl.saveGames[0] = slot;
+		GameControl.saveGames[0] = SaveTests.Saved(2, 0);
 		var go = Inactive("Save Select");
 		var select = go.AddComponent<SaveSelect>();
 		select.slots = new SaveMenuSlot[2];

@@ -48,7 +48,7 @@ public class SaveTests : Rig
 		EngineHost.Step();
 	}
 
-	static SaveData.SaveGame Saved(int difficulty, float playTime)
+	internal static SaveData.SaveGame Saved(int difficulty, float playTime)
 	{
 		return new SaveData.SaveGame { saved = true, difficulty = difficulty, totalPlayTime = playTime, levelsCompleted = new bool[10, 7], bestTimes = new float[10, 7], perfectLevels = new bool[10, 7], nerdCarts = new bool[10, 7, 4], avgn1Characters = new bool[4], futureNerds = new bool[9], shitPickles = new bool[8] };
 	}
