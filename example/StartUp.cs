@@ -18,11 +18,16 @@ public static class StartUp
 		return scenes.ToArray();
 	}
 
-	/// <summary>Gives the engine the build list and how StartUp is built, then loads it.</summary>
-	public static void Load()
+	/// <summary>
+	/// Gives the engine the build list, how StartUp is built (its whole scene unless another build
+	/// is given) and the project's settings, then loads it.
+	/// </summary>
+	public static void Load(System.Action build = null)
 	{
 		EngineHost.SetBuildScenes(Scenes());
-		EngineHost.RegisterScene("StartUp", Build);
+		EngineHost.RegisterScene("StartUp", build ?? Build);
+		// The project's 2D physics setting: raycasts do not start inside colliders.
+		Physics2D.queriesStartInColliders = false;
 		EngineHost.LoadFirstScene("StartUp");
 	}
 

@@ -75,4 +75,33 @@ public class BossTests : LevelRig
 		for (int line = 1; line <= 17; line++)
 			Assert.Contains(shown, t => t.EndsWith("final-" + line));
 	}
+
+	// Job 27: the second campaign's final boss throws its waving fireball at the player in its
+	// first phase.
+	[Fact]
+	public void FredThrowsFireballsInHisFirstPhase()
+	{
+		Level(avgn1: true);
+		FredFucks.skipIntro = true;
+		var boss = Inactive("Fred");
+		boss.transform.position = new Vector3(8, 3, 0);
+		boss.AddComponent<BoxCollider2D>();
+		var script = boss.AddComponent<FredFucks>();
+		script.sounds = boss.AddComponent<AudioSource>();
+		script.movementScript = boss.AddComponent<MovingPlatformScript>();
+		script.enemyScript = boss.AddComponent<EnemyScript>();
+		script.enemyScript.health = 100;
+		script.phase2Health = 75;
+		script.anim = Part<tk2dSpriteAnimator>(boss, "Sprite");
+		script.fireballTime = 2;
+		script.fireball = EngineHost.Prefab("Fireball");
+		var wave = script.fireball.AddComponent<WavePattern>();
+		wave.horizontalSpeed = 5;
+		wave.alwaysActive = true;
+		boss.SetActive(true);
+		EngineHost.Step(130);
+		var fireball = GameObject.Find("Fireball(Clone)");
+		Assert.True(fireball.transform.position.x < 6);
+		Assert.Empty(EngineHost.exceptions);
+	}
 }

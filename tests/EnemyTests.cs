@@ -3,25 +3,34 @@ using Xunit;
 
 public class EnemyTests : LevelRig
 {
-	static EnemyScript Enemy(string name, float health, Vector3 position, bool collider = true)
+	// Job 15: an enemy walking into the player takes one health off him.
+	[Fact]
+	public void WalkingEnemyHurtsThePlayer()
 	{
-		var go = Inactive(name);
+		Level();
+		var go = Inactive("Walker");
 		go.layer = LayerMask.NameToLayer("Enemy");
-		go.transform.position = position;
+		go.transform.position = new Vector3(4, 0.5f, 0);
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<BoxCollider2D>();
 		go.AddComponent<AudioSource>();
-		if (collider) go.AddComponent<BoxCollider2D>();
-		var enemy = go.AddComponent<EnemyScript>();
-		enemy.health = health;
+		go.AddComponent<WalkingEnemyScript>().walkingSpeed = 2;
 		go.SetActive(true);
-		return enemy;
+		EngineHost.Step(120);
+		Assert.Equal(GameControl.maxHealth - 1, GameControl.playerHealth);
 	}
 
-	// Job 15: each bullet hit takes bulletStrength off, one hit a frame, and the enemy dies at 0.
+	// Each bullet hit takes bulletStrength off, one hit a frame; at 0 the enemy dies and its death
+	// event runs what the scene wired to it, here the rabbit butt's plot bomb.
 	[Fact]
 	public void EnemyTakesOneHitAFrameAndDies()
 	{
 		Level();
 		var enemy = Enemy("Enemy", 2, new Vector3(5, 0, 0));
+		var defeated = new GameObject("Rabbit Butt Defeated").AddComponent<RabbitButtDefeated>();
+		defeated.plotBomb = Inactive("Plot Bomb");
+		defeated.waitTime = 1;
+		enemy.onDeath.AddListener(defeated.ActivateBomb);
 		EngineHost.Step();
 		enemy.SendMessage("OnBulletHit", player.gameObject);
 		enemy.SendMessage("OnBulletHit", player.gameObject);
@@ -30,6 +39,8 @@ public class EnemyTests : LevelRig
 		enemy.SendMessage("OnBulletHit", player.gameObject);
 		EngineHost.Step();
 		Assert.True(enemy == null);
+		EngineHost.Step(70);
+		Assert.True(defeated.plotBomb.activeSelf);
 	}
 
 	// An explosion takes a fixed 2 off the linked enemy too.

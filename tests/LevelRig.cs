@@ -31,9 +31,7 @@ public abstract class LevelRig : Rig
 	/// <summary>The level is the first scene, so a restart of the stage builds it again.</summary>
 	protected void Level(bool avgn1 = false)
 	{
-		EngineHost.SetBuildScenes(StartUp.Scenes());
-		EngineHost.RegisterScene("StartUp", () => { StartUp.BuildCore(); BuildLevel(avgn1); });
-		EngineHost.LoadFirstScene("StartUp");
+		StartUp.Load(() => { StartUp.BuildCore(); BuildLevel(avgn1); });
 		EngineHost.Step(31);
 	}
 
@@ -122,6 +120,20 @@ public abstract class LevelRig : Rig
 		cameraScript.currentMode = CameraScript.CameraMode.HorizontalOnly;
 		cameraScript.offset = new Vector2(0, 3);
 		go.SetActive(true);
+	}
+
+	/// <summary>An enemy on the Enemy layer with its sound and, unless told, a solid box.</summary>
+	protected static EnemyScript Enemy(string name, float health, Vector3 position, bool collider = true)
+	{
+		var go = Inactive(name);
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.transform.position = position;
+		go.AddComponent<AudioSource>();
+		if (collider) go.AddComponent<BoxCollider2D>();
+		var enemy = go.AddComponent<EnemyScript>();
+		enemy.health = health;
+		go.SetActive(true);
+		return enemy;
 	}
 
 	/// <summary>A trigger on the Items layer with its sprite, as pickups are made; T wakes once activated.</summary>

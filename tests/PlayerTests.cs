@@ -31,14 +31,18 @@ public class PlayerJobTests : LevelRig
 {
 	static int Bullets() { return Object.FindObjectsOfType<BulletScript>().Length; }
 
-	// Job 11: a shot fires one bullet, three with the double-shot upgrade, and bullets hit enemies.
+	// Job 11: a shot fires one bullet that flies on and kills an enemy several units away, and
+	// three with the double-shot upgrade.
 	[Fact]
 	public void ShootingFiresBulletsByWeaponLevel()
 	{
 		Level();
+		var enemy = Enemy("Enemy", 1, new Vector3(6, 0.75f, 0));
 		Press(KeyCode.X, 2);
 		Assert.Equal(1, Bullets());
-		EngineHost.Step(70);
+		EngineHost.Step(30);
+		Assert.True(enemy == null);
+		EngineHost.Step(40);
 		Assert.Equal(0, Bullets());
 		player.weaponUpgrade = 1;
 		Press(KeyCode.X, 2);
@@ -112,11 +116,14 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(1, GameControl.levelDeaths);
 	}
 
-	// Job 18: in the gravity-flip mode a jump turns gravity over, and the first hint is shown.
+	// Job 18: in the gravity-flip mode a jump turns gravity over, shows the first hint and lands
+	// the player on the ceiling; the next jump brings him back to the floor.
 	[Fact]
 	public void JumpFlipsGravityInFlipMode()
 	{
 		Level();
+		// A thin ceiling, as a tile map's edge is: the ground check's ray starts past the feet.
+		Block("Ceiling", new Vector2(0, 6.025f), new Vector2(200, 0.05f));
 		var flip = Inactive("Flip Mode");
 		flip.AddComponent<VVVVVVMode>().player = player;
 		flip.SetActive(true);
@@ -124,6 +131,14 @@ public class PlayerJobTests : LevelRig
 		Assert.True(player.reverseGravity);
 		Assert.True(Physics2D.gravity.y > 0);
 		Assert.EndsWith(LocalizedText.strings["vvv-1"], DialogueScript.instance.dialogueQueue[0].text);
+		EngineHost.Step(90);
+		Assert.True(player.isGrounded);
+		Assert.Equal(6, player.transform.position.y, 1);
+
+		Press(KeyCode.Z, 90);
+		Assert.False(player.reverseGravity);
+		Assert.True(player.isGrounded);
+		Assert.Equal(0, player.transform.position.y, 1);
 	}
 
 	// Job 19: running into a surfboard mounts it and starts the shoot-'em-up.

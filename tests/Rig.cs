@@ -57,9 +57,7 @@ public abstract class Rig : IDisposable
 	/// <summary>The camera, controls, GameControl and sound effects of StartUp, with no scene load after.</summary>
 	protected static void Core()
 	{
-		EngineHost.SetBuildScenes(StartUp.Scenes());
-		EngineHost.RegisterScene("StartUp", StartUp.BuildCore);
-		EngineHost.LoadFirstScene("StartUp");
+		StartUp.Load(StartUp.BuildCore);
 		EngineHost.Step();
 	}
 

@@ -19,7 +19,6 @@ public class WorldTests : LevelRig
 	public void MapCursorWalksToATileAndEntersTheLevel()
 	{
 		Core();
-		Physics2D.queriesStartInColliders = false;
 		var map = Inactive("Map");
 		var a = Node("A", Vector2.zero, false, true);
 		var b = Node("B", new Vector2(5, 0), true, false);

@@ -102,6 +102,7 @@ namespace UnityEngine
 			}
 			Broadcast("Update");
 			ResumeCoroutines();
+			RunStarts();
 			Broadcast("LateUpdate");
 			Broadcast("OnGUI");
 			UpdateVisibility();

@@ -32,13 +32,15 @@ namespace UnityEngine
 		public Vector2 offset;
 		internal abstract Vector2 LocalSize { get; }
 		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+		/// <summary>The box around the scaled, rotated shape.</summary>
 		public Bounds bounds
 		{
 			get
 			{
-				Vector3 s = transform.lossyScale, p = transform.position;
-				var size = new Vector3(Mathf.Abs(LocalSize.x * s.x), Mathf.Abs(LocalSize.y * s.y), 0f);
-				return new Bounds(new Vector3(p.x + offset.x * s.x, p.y + offset.y * s.y, p.z), size);
+				Vector3 s = transform.lossyScale;
+				Vector3 x = transform.rotation * new Vector3(LocalSize.x * s.x, 0f, 0f), y = transform.rotation * new Vector3(0f, LocalSize.y * s.y, 0f);
+				var size = new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x), Mathf.Abs(x.y) + Mathf.Abs(y.y), 0f);
+				return new Bounds(transform.TransformPoint(offset), size);
 			}
 		}
 	}
@@ -96,6 +98,8 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static Vector2 gravity = new Vector2(0f, -9.81f);
 		public static bool queriesStartInColliders = true, queriesHitTriggers = true;
+		/// <summary>Shapes this close count as touching (the engine's default contact offset).</summary>
+		const float contactOffset = 0.01f;
 		static readonly bool[,] ignored = new bool[32, 32];
 		static HashSet<(Collider2D, Collider2D)> triggerContacts = new HashSet<(Collider2D, Collider2D)>();
 		static HashSet<(Collider2D, Collider2D)> solidContacts = new HashSet<(Collider2D, Collider2D)>();
@@ -183,7 +187,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < colliders.Length; j++)
 				{
 					Collider2D a = colliders[i], b = colliders[j];
-					if ((a.isTrigger || b.isTrigger) && (a.attachedRigidbody != null || b.attachedRigidbody != null) && Collide(a, b) && Overlap(a.bounds, b.bounds, 0f))
+					if ((a.isTrigger || b.isTrigger) && (a.attachedRigidbody != null || b.attachedRigidbody != null) && Collide(a, b) && Overlap(a.bounds, b.bounds, contactOffset))
 						triggers.Add((a, b));
 				}
 			foreach (var pair in triggers)

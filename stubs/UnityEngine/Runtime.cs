@@ -207,11 +207,16 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Events
 {
-	/// <summary>Its listeners are set in scenes, which are not written, so it calls none.</summary>
+	public delegate void UnityAction();
+
+	/// <summary>Calls its listeners in the order they were added.</summary>
 	[Serializable]
 	public class UnityEvent
 	{
-		public void Invoke() { }
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+		public void AddListener(UnityAction call) { listeners.Add(call); }
+		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+		public void Invoke() { foreach (var call in listeners.ToArray()) call(); }
 	}
 }
 
