@@ -1,34 +1,32 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Records the items a menu reports selected, as the title menu would take them.</summary>
-public class SelectionProbe : MonoBehaviour
-{
-	public List<int> selected = new List<int>();
-	void OnItemSelected(int selection) { selected.Add(selection); }
-}
-
 public class FlowTests : LevelRig
 {
-	// Job 2: down moves the cursor, and releasing jump after half a second selects the item.
+	// Job 2: on the title menu down moves the cursor to the options, which open in its place, and
+	// releasing jump after half a second on start goes to Save Select.
 	[Fact]
-	public void MenuMovesAndSelectsOnRelease()
+	public void TitleMenuOpensTheOptionsAndStartsTheGame()
 	{
 		Core();
-		var menu = Menu<MenuTemplate>("Menu");
-		var probe = menu.gameObject.AddComponent<SelectionProbe>();
+		var menu = Menu<TitleMenu>("Title Menu");
+		menu.mainOptions = Inactive("Options");
 		menu.gameObject.SetActive(true);
 		EngineHost.Step();
-		Assert.Equal(3, menu.menuItems.Count);
-		Assert.Equal(LocalizedText.strings["id"], menu.menuItems[0].GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(LocalizedText.strings["menu_start"], menu.menuItems[0].GetComponent<tk2dTextMesh>().text);
 		Press(KeyCode.Z);
-		Assert.Empty(probe.selected);
+		Assert.Equal("StartUp", Scene);
 		Press(KeyCode.DownArrow, 6);
 		Assert.Equal(1, menu.currentSelection);
 		EngineHost.Step(30);
 		Press(KeyCode.Z);
-		Assert.Equal(new[] { 1 }, probe.selected);
+		Assert.True(menu.mainOptions.activeSelf);
+		Assert.False(menu.gameObject.activeSelf);
+
+		menu.gameObject.SetActive(true);
+		Press(KeyCode.UpArrow, 40);
+		Press(KeyCode.Z, 2);
+		Assert.Equal("Save Select", Scene);
 	}
 
 	// Job 4: left on Sound Volume lowers it by the increment, on the mixer too, and Exit saves.

@@ -58,21 +58,34 @@ public class MenuTests : Rig
 		Assert.Empty(actions.shoot.Bindings);
 	}
 
-	// Job 4 and 33: left and right on Language load the next language's table.
+	// Job 4 and 33: left and right on Language load the next language's table, and a label whose
+	// Update runs before the menu's shows it by the next frame.
 	[Fact]
 	public void OptionsMenuLoadsTheNextLanguage()
 	{
-		var menu = OptionsMenu();
-		Press(KeyCode.RightArrow, 2);
+		GameObject label = null;
+		OptionsMenu(() =>
+		{
+			label = Inactive("Label");
+			label.AddComponent<tk2dTextMesh>();
+			label.AddComponent<StaticText>().textId = "options_language";
+			label.SetActive(true);
+		});
+		Press(KeyCode.RightArrow, 1);
 		Assert.Equal("french", GameControl.language);
 		Assert.Equal("Facile", GameControl.difficultyNames[1]);
 		Assert.True(GameControl.options.languageChanged);
+		Assert.Equal(LocalizedText.strings["options_language"], label.GetComponent<tk2dTextMesh>().text);
 	}
 
-	/// <summary>StartUp's objects and the options menu under its parent, opened half a second ago.</summary>
-	internal static OptionsMenu OptionsMenu()
+	/// <summary>
+	/// StartUp's objects, what the scene holds before the menu, and the options menu under its
+	/// parent, opened half a second ago.
+	/// </summary>
+	internal static OptionsMenu OptionsMenu(System.Action beforeMenu = null)
 	{
 		Core();
+		beforeMenu?.Invoke();
 		var menu = Menu<OptionsMenu>("Options Menu", new GameObject("Options").transform);
 		menu.masterMixer = GameControl.instance.masterMixer;
 		menu.descriptionText = Child(menu.gameObject, "Description").AddComponent<tk2dTextMesh>();

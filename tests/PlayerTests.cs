@@ -3,7 +3,8 @@ using Xunit;
 
 public class PlayerTests : LevelRig
 {
-	// Job 10: the player runs right while right is held, and a jump leaves the floor and lands.
+	// Job 10: the player runs right while right is held, a jump leaves the floor and lands, and up
+	// climbs the ladder he stands at.
 	[Fact]
 	public void PlayerRunsAndJumps()
 	{
@@ -24,6 +25,15 @@ public class PlayerTests : LevelRig
 		Assert.Empty(EngineHost.exceptions);
 		Assert.True(player.isGrounded);
 		Assert.Equal(0, player.transform.position.y, 1);
+
+		player.climbingSpeed = 3;
+		var ladder = Block("Ladder", (Vector2)player.transform.position + new Vector2(0, 3), new Vector2(1, 6), "Ladders");
+		ladder.GetComponent<BoxCollider2D>().isTrigger = true;
+		ladder.AddComponent<Ladder>();
+		EngineHost.Hold(KeyCode.UpArrow);
+		EngineHost.Step(30);
+		Assert.Equal(PlayerScript.State.Climbing, player.state);
+		Assert.True(player.transform.position.y > 1);
 	}
 }
 

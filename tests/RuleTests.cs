@@ -167,6 +167,7 @@ public class RuleTests : LevelRig
 		LocalizedText.LoadLanguageFile("german");
 		EngineHost.Step();
 		Assert.Equal("Sprache", label.GetComponent<tk2dTextMesh>().text);
+		EngineHost.Step();
 		Assert.False(StaticText.changedLanguage);
 	}
 

@@ -53,8 +53,8 @@ public class WorldTests : LevelRig
 		Assert.Equal("1 - 1", Scene);
 	}
 
-	// Job 24: the tutorial's opening, then at stage 1 the monster, whose hit scares Mike. Nothing
-	// in the game raises the stage to 1, so the test does.
+	// Job 24: the tutorial's opening, then walking through its trigger brings stage 1 and the
+	// monster, whose hit scares Mike.
 	[Fact]
 	public void TutorialMonsterHitScaresMike()
 	{
@@ -77,7 +77,13 @@ public class WorldTests : LevelRig
 		EngineHost.Step(60 * 15);
 		Assert.Equal(PlayerScript.State.Normal, player.state);
 
-		Tutorial.tutorialProgress = 1;
+		var trigger = Block("Stage 1", new Vector2(3, 0.5f), Vector2.one);
+		trigger.GetComponent<BoxCollider2D>().isTrigger = true;
+		trigger.AddComponent<TutorialTrigger>().progress = 1;
+		EngineHost.Hold(KeyCode.RightArrow);
+		EngineHost.Step(40);
+		EngineHost.Hold();
+		Assert.Equal(1, Tutorial.tutorialProgress);
 		EngineHost.Step(2);
 		Assert.True(monster.activeSelf);
 		monster.SendMessage("OnBulletHit", player.gameObject);

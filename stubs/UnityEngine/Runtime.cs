@@ -10,6 +10,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get { return EngineHost.time; } }
+		public static int frameCount { get { return EngineHost.frameCount; } }
 		public static float deltaTime { get { return EngineHost.inFixedStep ? fixedDeltaTime : EngineHost.deltaTime; } }
 		public static float unscaledDeltaTime { get { return EngineHost.FrameTime; } }
 		public static float fixedDeltaTime { get { return 0.02f; } }
