@@ -37,10 +37,11 @@ public class ControlConfigMenu : MenuScript
         controlObject.characterActions.ListenOptions.UnsetDuplicateBindingsOnSet = true;
         controlObject.characterActions.ListenOptions.OnBindingFound = (action, binding) =>
         {
-            // Escape cancels listening and is never bound.
+            // Escape cancels listening and is never bound; the row shows its bindings again.
             if (binding == new KeyBindingSource(InControl.Key.Escape))
             {
                 action.StopListeningForBinding();
+                SetMenuText();
                 return false;
             }
             return true;

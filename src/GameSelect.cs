@@ -285,11 +285,10 @@ public class GameSelect : MonoBehaviour
         // Floored, so 99.9% shows as 99 and 100% appears only when every item is done.
         percentage = Mathf.FloorToInt(((float)categoriesCompleted / (float)totalCategories) * 100);
 
-        // Example: 3725 s shows as 01:02:05; seconds use % on the float, so the "00" format rounds
-        // them rather than flooring.
+        // Example: 3725 s shows as 01:02:05; the seconds are floored like the hours and minutes.
         timeText.text = Mathf.FloorToInt(playTime / 3600).ToString("00") + ":" +
             (Mathf.FloorToInt(playTime / 60) % 60).ToString("00") + ":" +
-            (playTime % 60).ToString("00");
+            Mathf.FloorToInt(playTime % 60).ToString("00");
         // The cart total shown is endAchievements, so that number doubles as the carts maximum.
         cartsText.text = cartsCount.ToString("0") + "/" + endAchievements.ToString("00");
         percentageText.text = percentage.ToString("0") + "%";

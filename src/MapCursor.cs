@@ -76,7 +76,7 @@ public class MapCursor : MonoBehaviour
                         if (!blockedByLock && currentNode.upNode != null)
                         {
                             // Up is the only direction a lock blocks.
-                            if (!blockedByLevel || GameControl.mapDirection != -Vector2.up)
+                            if (!blockedByLevel || GameControl.mapDirection != Vector2.up)
                             {
                                 currentNode = currentNode.upNode;
                                 sounds.PlayOneShot(selectSound);
@@ -98,7 +98,7 @@ public class MapCursor : MonoBehaviour
                     {
                         if (currentNode.downNode != null)
                         {
-                            if (!blockedByLevel || GameControl.mapDirection != Vector2.up)
+                            if (!blockedByLevel || GameControl.mapDirection != -Vector2.up)
                             {
                                 currentNode = currentNode.downNode;
                                 sounds.PlayOneShot(selectSound);
@@ -120,7 +120,7 @@ public class MapCursor : MonoBehaviour
                     {
                         if (currentNode.leftNode != null)
                         {
-                            if (!blockedByLevel || GameControl.mapDirection != Vector2.right)
+                            if (!blockedByLevel || GameControl.mapDirection != -Vector2.right)
                             {
                                 currentNode = currentNode.leftNode;
                                 sounds.PlayOneShot(selectSound);
@@ -142,7 +142,7 @@ public class MapCursor : MonoBehaviour
                     {
                         if (currentNode.rightNode != null)
                         {
-                            if (!blockedByLevel || GameControl.mapDirection != -Vector2.right)
+                            if (!blockedByLevel || GameControl.mapDirection != Vector2.right)
                             {
                                 currentNode = currentNode.rightNode;
                                 sounds.PlayOneShot(selectSound);

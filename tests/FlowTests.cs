@@ -43,11 +43,13 @@ public class FlowTests : LevelRig
 		Assert.Equal("Title", Scene);
 	}
 
-	// Job 7: confirming the first campaign with no progress starts its intro.
+	// Job 7: the first campaign's play time shows in whole seconds, and confirming it with no
+	// progress starts its intro.
 	[Fact]
 	public void GameSelectStartsTheSecondCampaignIntro()
 	{
 		Core();
+		GameControl.avgn1TotalPlayTime = 3599.7f;
 		var go = Inactive("Game Select");
 		var select = go.AddComponent<GameSelect>();
 		select.selections = new Transform[3];
@@ -75,6 +77,7 @@ public class FlowTests : LevelRig
 		go.SetActive(true);
 		EngineHost.Step(10);
 		Assert.Equal(Color.black, select.selections[2].GetComponent<tk2dSprite>().color);
+		Assert.Equal("00:59:59", select.timeText.text);
 		Press(KeyCode.Return);
 		Assert.Equal(new Vector2(7, 0), GameControl.currentLevel);
 		EngineHost.Step(40);

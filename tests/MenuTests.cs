@@ -38,7 +38,8 @@ public class MenuTests : Rig
 		Assert.True(ReadControls.aPress);
 	}
 
-	// Escape cancels listening and is never bound; a key taken from another action leaves it.
+	// Escape cancels listening, is never bound and leaves the row showing its keys; a key taken
+	// from another action leaves it.
 	[Fact]
 	public void EscapeCancelsListeningAndADuplicateMoves()
 	{
@@ -48,10 +49,11 @@ public class MenuTests : Rig
 		config.gameObject.SetActive(true);
 		EngineHost.Step(40);
 		Press(KeyCode.Return, 2);
-		Press(KeyCode.Escape, 2);
+		Press(KeyCode.Escape, 40);
 		Press(KeyCode.K, 2);
 		var actions = config.controlObject.characterActions;
 		Assert.Equal(2, actions.jump.Bindings.Count);
+		Assert.EndsWith(actions.jump.Bindings[1].Name, config.menuItems[0].GetComponent<tk2dTextMesh>().text);
 		Press(KeyCode.Return, 20);
 		Press(KeyCode.X, 2);
 		Assert.Equal("X", actions.jump.Bindings[2].Name);

@@ -14,20 +14,23 @@ public class WorldTests : LevelRig
 		return node;
 	}
 
-	// Job 9: the cursor walks to the next node and enters the level on its tile.
+	// Job 9: the cursor walks to the next node, cannot go on past its uncompleted level but can go
+	// back, and enters the level on its tile.
 	[Fact]
 	public void MapCursorWalksToATileAndEntersTheLevel()
 	{
 		Core();
 		var map = Inactive("Map");
 		var a = Node("A", Vector2.zero, false, true);
-		var b = Node("B", new Vector2(5, 0), true, false);
-		a.transform.parent = b.transform.parent = map.transform;
+		var b = Node("B", new Vector2(5, 0), true, true);
+		var c = Node("C", new Vector2(10, 0), true, false);
+		a.transform.parent = b.transform.parent = c.transform.parent = map.transform;
 		var tile = b.gameObject.AddComponent<LevelTile>();
 		tile.worldAndStage = new Vector2(1, 1);
 		b.gameObject.AddComponent<tk2dSprite>();
 		a.gameObject.SetActive(true);
 		b.gameObject.SetActive(true);
+		c.gameObject.SetActive(true);
 		map.SetActive(true);
 		var go = Inactive("Cursor");
 		go.AddComponent<Rigidbody2D>().isKinematic = true;
@@ -45,6 +48,11 @@ public class WorldTests : LevelRig
 		Press(KeyCode.RightArrow, 60);
 		Assert.True(b.transform.position == cursor.transform.position);
 		Assert.Equal(tile, cursor.currentLevelTile);
+		Press(KeyCode.RightArrow, 60);
+		Assert.True(b.transform.position == cursor.transform.position);
+		Press(KeyCode.LeftArrow, 60);
+		Assert.True(a.transform.position == cursor.transform.position);
+		Press(KeyCode.RightArrow, 60);
 		Assert.StartsWith(LocalizedText.strings["world1"] + " 1", cursor.levelNameText.text);
 		Press(KeyCode.Z);
 		Assert.Equal(new Vector2(1, 1), GameControl.currentLevel);
