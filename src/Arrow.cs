@@ -17,9 +17,9 @@ public class Arrow : MonoBehaviour
     {
         // With hideWhenInState false the arrow is always shown; otherwise it is hidden while the
         // player is in playerState.
-        gameObject.SetActive(!hideWhenInState || PlayerScript.instance.state != playerState);
+        theRenderer.enabled = !hideWhenInState || PlayerScript.instance.state != playerState;
 
-        if (gameObject.activeSelf && flash)
+        if (theRenderer.enabled && flash)
         {
             // Blink period is 1 s with noFlicker, else 0.5 s, lit for the later half. At 1.3 s the
             // fast blink is lit, since 1.3 % 0.5 = 0.3 > 0.249.

@@ -42,7 +42,7 @@ public class Bouncy : MonoBehaviour {
 	IEnumerator ScaleEffect()
 	{
 		// Squash to the minimum, overshoot to the maximum, dip to 0.75, then settle. For example,
-		// with max 1.2 the third stage stops at 1.1, while its target of 1.2 stays fixed.
+		// with max 1.2 the third stage rises to 1.1, halfway from 1 to the maximum.
 		SetYScale(scaleEffectMin);
 		
 		while (transform.localScale.y < scaleEffectMax)
@@ -63,7 +63,7 @@ public class Bouncy : MonoBehaviour {
 		{
 			yield return 0;
 			
-			SetYScale(Mathf.MoveTowards(transform.localScale.y, 1.2f, 10 * Time.deltaTime));
+			SetYScale(Mathf.MoveTowards(transform.localScale.y, 1f + ((scaleEffectMax - 1f) / 2f), 10 * Time.deltaTime));
 		}
 
 		while (transform.localScale.y > 1)

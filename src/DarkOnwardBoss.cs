@@ -236,6 +236,7 @@ public class DarkOnwardBoss : MonoBehaviour
             //Face the player.
             ScorpionFacePlayer();
             //If the player is very close, attack with the pincers.
+            distanceFromPlayer = Mathf.Abs(scorpion.transform.position.x - PlayerScript.instance.transform.position.x);
             if (distanceFromPlayer <= 8)
             {
                 scorpionAnimator.SetTrigger("PincerAttack");

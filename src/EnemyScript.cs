@@ -462,11 +462,13 @@ public class EnemyScript : MonoBehaviour {
 		//Send flying up!
 		this.GetComponent<Rigidbody2D>().velocity = Vector2.up * 12;
 		dead = true;
+		dying = true;
 		sounds.PlayOneShot(killSound);
 
-		// MoveTowardsAngle lands exactly on 270, which ends the loop. It turns at 360 degrees per
-		// second by the shortest way, so at most half a second.
-		while (this.transform.eulerAngles.z != 270) {
+		// MoveTowardsAngle reaches 270, which ends the loop once the angle read back is within
+		// 0.01 of it. It turns at 360 degrees per second by the shortest way, so at most half a
+		// second.
+		while (Mathf.Abs(Mathf.DeltaAngle(this.transform.eulerAngles.z, 270)) > 0.01f) {
 			Vector3 eulerAngles = this.transform.eulerAngles;
 			eulerAngles.z = Mathf.MoveTowardsAngle(eulerAngles.z, 270, 360*Time.deltaTime);
 			this.transform.eulerAngles = eulerAngles;

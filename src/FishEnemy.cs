@@ -3,6 +3,7 @@ using UnityEngine;
 public class FishEnemy : FlyingEnemyScript {
 	/// <summary> Is the fish currently underwater (based on water raft) </summary> 
 	public bool underwater;
+	private int waterTriggers;
 	/// <summary> Physics flop like the fish that got yeeted in MarioLand 2's title screen </summary> 
 	public bool flop;
 	/// <summary> IF the fish is on land </summary> 
@@ -13,6 +14,7 @@ public class FishEnemy : FlyingEnemyScript {
 
 		// Any non-trigger collider within 0.75 units below counts as ground, so water triggers are
 		// ignored.
+		grounded = false;
 		foreach (RaycastHit2D ray in Physics2D.RaycastAll(transform.position, -Vector2.up, 0.75f)) {
 			if (ray.collider != null && !ray.collider.isTrigger) {
 				grounded = true;
@@ -32,13 +34,13 @@ public class FishEnemy : FlyingEnemyScript {
 
 	void OnTriggerEnter2D(Collider2D trigger) {
 		if (trigger.gameObject.layer == LayerMask.NameToLayer("Water")) {
-			underwater = true;
+			underwater = ++waterTriggers > 0;
 		}
 	}
 
 	void OnTriggerExit2D(Collider2D trigger) {
 		if (trigger.gameObject.layer == LayerMask.NameToLayer("Water")) {
-			underwater = false;
+			underwater = --waterTriggers > 0;
 		}
 	}
 }

@@ -2188,15 +2188,16 @@ public class PlayerScript : MonoBehaviour
         {
             if (state == State.Cart)
             {
-                controlingRail = collisionObject.GetComponent<AnimationRail>();
+                var rail = collisionObject.GetComponent<AnimationRail>();
 
-                if (controlingRail != null)
+                if (rail != null)
                 {
                     //Does not allow bumping into rails from certain angles
                     if (transform.position.x < collisionObject.transform.position.x)
                     {
                         return;
                     }
+                    if (!railPlayed) controlingRail = rail;
                 }
             }
 
@@ -2247,7 +2248,7 @@ public class PlayerScript : MonoBehaviour
     {
         if (GameControl.invincible) return;
 
-        if (!GameControl.options.autofire)
+        if (!GameControl.options.autofire || chargingShot)
         {
                 disableShooting = false;
         }

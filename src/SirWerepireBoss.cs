@@ -288,7 +288,7 @@ public class SirWerepireBoss : MonoBehaviour
                 }
 
                 if (Mathf.Abs(assDragSpeed) <= 0.3f)
-                    assDragSpeed = werewolfDragSpeed;
+                    assDragSpeed = Mathf.Sign(werewolf.transform.localScale.x) * Mathf.Abs(werewolfDragSpeed);
 
                 yield return new WaitForFixedUpdate();
             }

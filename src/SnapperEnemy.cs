@@ -3,6 +3,7 @@ using UnityEngine;
 public class SnapperEnemy : WalkingEnemyScript {
 
 	public bool underwater;
+	private int waterTriggers;
 
 	private tk2dSpriteAnimator anim;
 
@@ -21,15 +22,15 @@ public class SnapperEnemy : WalkingEnemyScript {
 	}
 
 	/// <summary>
-	/// Enter and exit set a single flag, so overlapping water triggers can clear it early.
+	/// Enter and exit count the water triggers, so the flag stays set while any of them overlaps.
 	/// </summary>
 	private void OnTriggerEnter2D (Collider2D trigger) {
 		if (trigger.gameObject.layer == LayerMask.NameToLayer ("Water"))
-			underwater = true;
+			underwater = ++waterTriggers > 0;
 	}
 
 	private void OnTriggerExit2D (Collider2D trigger) {
 		if (trigger.gameObject.layer == LayerMask.NameToLayer ("Water"))
-			underwater = false;
+			underwater = --waterTriggers > 0;
 	}
 }

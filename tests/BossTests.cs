@@ -3,6 +3,51 @@ using Xunit;
 
 public class BossTests : LevelRig
 {
+	// Job 26: the werewolf drags itself the way it faces, pulse after pulse, while the player
+	// stays near.
+	[Fact]
+	public void WerewolfDragsTheWayItFaces()
+	{
+		Level();
+		// The arena's floor is under the spot the fight puts the player on.
+		floor.transform.position = new Vector3(0, -5, 0);
+		var boss = Inactive("Sir Werepire");
+		boss.AddComponent<AudioSource>();
+		var script = boss.AddComponent<SirWerepireBoss>();
+		script.vampire = Enemy("Vampire", 50, new Vector3(1, -3.5f, 0));
+		script.vampireSprite = Part<tk2dSprite>(script.vampire.gameObject, "Sprite");
+		script.transformAtHealth = 50;
+		script.werewolf = Enemy("Werewolf", 80, Vector3.zero);
+		script.werewolf.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+		script.werewolf.gameObject.SetActive(false);
+		script.werewolfAnim = Part<tk2dSpriteAnimator>(script.werewolf.gameObject, "Sprite");
+		script.gainArmourAtHealth = 20;
+		script.werewolfDragSpeed = 10;
+		script.transformTime = 1;
+		script.transformEffects = new GameObject[0];
+		script.beerPrefab = EngineHost.Prefab("Beer");
+		script.beerPrefab.AddComponent<Rigidbody2D>();
+		script.moonSprite = Part<tk2dSprite>(boss, "Moon");
+		script.knight = Enemy("Knight", 40, new Vector3(30, 0, 0));
+		script.ghost = Enemy("Ghost", 20, new Vector3(30, 0, 0));
+		script.ghost.gameObject.SetActive(false);
+		var bar = Inactive("Boss Bar");
+		script.healthBar = bar.AddComponent<BossHealthBar>();
+		script.healthBar.healthBar = Part<tk2dTiledSprite>(bar, "Health");
+		script.healthBar.lostHealthBar = Part<tk2dTiledSprite>(bar, "Lost");
+		bar.SetActive(true);
+		boss.SetActive(true);
+
+		var werewolf = script.werewolf.transform;
+		werewolf.localScale = new Vector3(-1, 1, 1);
+		for (int frame = 0; frame < 60 * 60 && script.werewolfAnim.CurrentClip?.name != "Werewolf Drag Ass"; frame++)
+			EngineHost.Step();
+		Assert.Equal(-1, werewolf.localScale.x);
+		float start = werewolf.position.x;
+		EngineHost.Step(40);
+		Assert.True(werewolf.position.x > start + 1.5f);
+	}
+
 	// Job 27: the tower's last hit completes the level, then the credits roll in the scene.
 	[Fact]
 	public void FinishingTheRabbitCompletesTheTowerAndRollsTheCredits()

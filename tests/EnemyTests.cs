@@ -20,6 +20,50 @@ public class EnemyTests : LevelRig
 		Assert.Equal(GameControl.maxHealth - 1, GameControl.playerHealth);
 	}
 
+	// A flopping fish out of water lies still on the ground and moves again once it is off it.
+	[Fact]
+	public void FishOutOfWaterMovesOnlyOffTheGround()
+	{
+		Level();
+		var go = Inactive("Fish");
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.transform.position = new Vector3(4, 0.5f, 0);
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<BoxCollider2D>();
+		go.AddComponent<AudioSource>();
+		var fish = go.AddComponent<FishEnemy>();
+		fish.flop = true;
+		go.SetActive(true);
+		EngineHost.Step();
+		Assert.True(fish.disableMovement);
+		EngineHost.Step(20);
+		Assert.True(go.transform.position.y > 2);
+		Assert.False(fish.disableMovement);
+	}
+
+	// A killed santa flies up, turns over once, opens its scene and unlocks its achievement; hits
+	// after the lethal one drop nothing more.
+	[Fact]
+	public void SantaDiesOnce()
+	{
+		Level();
+		var santa = Enemy("Santa", 1, new Vector3(5, 3, 0), false);
+		santa.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+		Part<tk2dSpriteAnimator>(santa.gameObject, "Sprite");
+		santa.santaDeath = true;
+		santa.sceneTrigger = Inactive("Scene Trigger");
+		santa.drops = new[] { EngineHost.Prefab("Drop") };
+		santa.dropLikelihood = 100;
+		EngineHost.Step();
+		santa.SendMessage("OnBulletHit", player.gameObject);
+		EngineHost.Step();
+		santa.SendMessage("OnBulletHit", player.gameObject);
+		EngineHost.Step(60);
+		Assert.Single(GameObject.FindObjectsOfType<Transform>(), t => t.name == "Drop(Clone)");
+		Assert.True(santa.sceneTrigger.activeSelf);
+		Assert.Contains("Achievement unlocked: SANTA", log.ToString());
+	}
+
 	// Each bullet hit takes bulletStrength off, one hit a frame; at 0 the enemy dies and its death
 	// event runs what the scene wired to it, here the rabbit butt's plot bomb.
 	[Fact]

@@ -59,6 +59,60 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(3, Bullets());
 	}
 
+	// Job 11: with autofire the punch button charges; a hit cancels the charge and the gun fires
+	// again.
+	[Fact]
+	public void HitDuringAnAutofireChargeLeavesTheGunWorking()
+	{
+		Level();
+		GameControl.options.autofire = true;
+		GameControl.upgrade_ProPad = true;
+		EngineHost.Hold(KeyCode.C);
+		EngineHost.Step(30);
+		var hazard = Block("Hazard", new Vector2(0, 0.75f), Vector2.one, "Hazards");
+		hazard.GetComponent<BoxCollider2D>().isTrigger = true;
+		EngineHost.Step(2);
+		Object.Destroy(hazard);
+		EngineHost.Hold();
+		EngineHost.Step(90);
+		Assert.Equal(GameControl.maxHealth - 1, GameControl.playerHealth);
+		EngineHost.Hold(KeyCode.X);
+		EngineHost.Step(2);
+		Assert.Equal(1, Bullets());
+	}
+
+	// Job 19: a cart grabs a rail only from past its middle, rides it to its exit although it
+	// touches another trigger on the way, and is let go there.
+	[Fact]
+	public void CartRidesARailToItsExit()
+	{
+		Level();
+		var cart = Block("Minecart", new Vector2(2, 0.5f), Vector2.one);
+		cart.AddComponent<MeshRenderer>();
+		cart.AddComponent<Minecart>();
+		EngineHost.Hold(KeyCode.RightArrow);
+		EngineHost.Step(20);
+		EngineHost.Hold();
+		Assert.Equal(PlayerScript.State.Cart, player.state);
+
+		var rail = Block("Rail", (Vector2)player.transform.position + new Vector2(2, 0.5f), new Vector2(5, 2));
+		rail.GetComponent<BoxCollider2D>().isTrigger = true;
+		rail.AddComponent<AnimationRail>();
+		rail.AddComponent<Animation>().clip = new AnimationClip { name = "Loop", length = 2 };
+		var wrapper = Child(Child(rail, "Loop"), "Wrapper");
+		wrapper.transform.localPosition = new Vector3(0, 5, 0);
+		Block("Sign", wrapper.transform.position, Vector2.one).GetComponent<BoxCollider2D>().isTrigger = true;
+		EngineHost.Step();
+		Assert.Null(player.controlingRail);
+		for (int frame = 0; frame < 120 && player.transform.parent != wrapper.transform; frame++)
+			EngineHost.Step();
+		Assert.True(player.railPlayed);
+		EngineHost.Step(120);
+		Assert.Null(player.transform.parent);
+		Assert.False(player.railPlayed);
+		Assert.False(rail.GetComponent<BoxCollider2D>().enabled);
+	}
+
 	// Job 12: touching the cape collects it, saves it and shows the upgrade lines.
 	[Fact]
 	public void CapeUpgradeIsCollectedAndSaved()
@@ -290,6 +344,28 @@ public class PlayerJobTests : LevelRig
 		GameControl.playerHealth = 3;
 		EngineHost.Step(2);
 		Assert.Equal(3, counter.healthIcons.Count);
+	}
+
+	// Job 31: an arrow hidden while the player is in its state shows again once he leaves it.
+	[Fact]
+	public void ArrowShowsAgainWhenThePlayerLeavesItsState()
+	{
+		Level();
+		var go = Inactive("Arrow");
+		var arrowRenderer = go.AddComponent<MeshRenderer>();
+		var arrow = go.AddComponent<Arrow>();
+		arrow.playerState = PlayerScript.State.Normal;
+		arrow.flash = false;
+		go.SetActive(true);
+		EngineHost.Step();
+		Assert.False(arrowRenderer.enabled);
+		var ladder = Block("Ladder", new Vector2(0, 3), new Vector2(1, 6), "Ladders");
+		ladder.GetComponent<BoxCollider2D>().isTrigger = true;
+		ladder.AddComponent<Ladder>();
+		EngineHost.Hold(KeyCode.UpArrow);
+		EngineHost.Step(10);
+		Assert.Equal(PlayerScript.State.Climbing, player.state);
+		Assert.True(arrowRenderer.enabled);
 	}
 
 	// Job 34: the timer adds play time to the campaign being played.
