@@ -24,7 +24,7 @@ public class BossHealthBar : MonoBehaviour
 
 	void Start()
 	{
-		// The inspector height overrides the 81 default, but the clamp below is still fixed at 81.
+		// The inspector height overrides the 81 default, and the clamp below follows it.
 		healthBarHeight = healthBar.dimensions.y;
 		if(linkedToEnemy != null)
 		{
@@ -34,7 +34,7 @@ public class BossHealthBar : MonoBehaviour
 		}
 	}
 
-	// Set the Y height of the bar to be between 0 and 81.
+	// Set the Y height of the bar to be between 0 and its full height.
 	// By setting the percentage of health between 0 to the height of the bar.
 	// The current amount of displayed health and the lost amount of health are the same when the boss
 	// is not getting hurt (they are behind the health). After being damaged, the lost bar is displayed
@@ -47,7 +47,7 @@ public class BossHealthBar : MonoBehaviour
 		}
 		Vector2 dimensions = healthBar.dimensions;
 		// For example, 50 of 200 health on an 81-high bar gives a height of 20.25.
-		dimensions.y = Mathf.Clamp(health / startHealth * healthBarHeight, 0f, 81f);
+		dimensions.y = Mathf.Clamp(health / startHealth * healthBarHeight, 0f, healthBarHeight);
 		healthBar.dimensions = dimensions;
 
 		// The lost bar stays at its old size until lostBarDisplayTime has passed without further

@@ -61,10 +61,11 @@ public class CameraScript : MonoBehaviour {
 		targetPosition.x = player.transform.position.x + offset.x * player.facingDirection;
 		if (currentMode == CameraMode.Floors) {
 			// Floor index from player height; the +1 nudges a player standing at a floor boundary
-			// into that floor. E.g. floorHeight 10, y 9 gives floor 1 and camera y 15.
+			// into that floor. E.g. floorHeight 10, y 9 gives floor 1 and camera y 15 above the
+			// tilemap, as FloorScrolling places it.
 			int currentFloor = (int)((playerPosition.y + 1) / GameControl.floorHeight);
 			float bottomOfFloor = GameControl.floorHeight / 2;
-			targetPosition.y = bottomOfFloor + (currentFloor * GameControl.floorHeight);
+			targetPosition.y = tilemap.transform.position.y + bottomOfFloor + (currentFloor * GameControl.floorHeight);
 		}
 		else if (currentMode != CameraMode.HorizontalOnly && currentMode != CameraMode.Static)
 			targetPosition.y = player.transform.position.y + offset.y;

@@ -37,7 +37,7 @@ public class DialogTrigger : MonoBehaviour {
 	void OnTriggerEnter2D (Collider2D theCollider) {
 		if (theCollider.gameObject.tag == "Player" && !triggered) {
 			if (GameControl.demoMode) {
-				// Demo text replaces theDialogue, but the shown text always comes from stringId.
+				// Demo text replaces theDialogue, and is shown in place of the stringId line.
 				if (demoVersion != "") theDialogue = demoVersion;
 				if (ignoreInDemo) return;
 			}
@@ -47,9 +47,10 @@ public class DialogTrigger : MonoBehaviour {
 			}
 			// Plain dialogue first; replaced when a named speaker is wanted, preferring the
 			// localized name.
-			Dialogue inputText = new Dialogue(LocalizedText.strings[stringId], false);
+			string text = GameControl.demoMode && demoVersion != "" ? demoVersion : LocalizedText.strings[stringId];
+			Dialogue inputText = new Dialogue(text, false);
 			if (specifyCharacter) {
-				inputText = new Dialogue((nameStringId != "" ? LocalizedText.strings[nameStringId] : characterName), characterColor, LocalizedText.strings[stringId]);
+				inputText = new Dialogue((nameStringId != "" ? LocalizedText.strings[nameStringId] : characterName), characterColor, text);
 			}
 			DialogueScript.instance.instantReply = instantReply;
 			// Clearing runs before adding so the new line starts a fresh queue.

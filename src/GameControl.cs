@@ -118,7 +118,7 @@ public class GameControl : MonoBehaviour {
 			//startup
 			InitialLoad ();
 			if (options.fullScreen)
-				Screen.SetResolution (Screen.currentResolution.width, Mathf.FloorToInt((float)(Screen.currentResolution.width / 16 * 9)), true);
+				Screen.SetResolution (Screen.currentResolution.width, Mathf.FloorToInt((float)(Screen.currentResolution.width * 9 / 16)), true);
 			else 
 				Screen.SetResolution (windowX, windowY, false);
 			avgn1Characters [0] = true;
@@ -162,6 +162,7 @@ public class GameControl : MonoBehaviour {
 		{
 			language = LocalizedText.languages [options.textLanguage];
 			LocalizedText.LoadLanguageFile (LocalizedText.languages [options.textLanguage]);
+			SetDifficultyNames ();
 		}
 		else 
 		{
@@ -286,7 +287,7 @@ public class GameControl : MonoBehaviour {
 			Debug.Log ("Quit with Escape");
 			Application.Quit ();
 		}
-		if (Input.GetKey (KeyCode.F2))
+		if (Input.GetKeyDown (KeyCode.F2))
 			Reset ();
 		playerHealth = Mathf.Clamp (playerHealth, 0, maxHealth);
 		justResumed = false;
@@ -513,7 +514,7 @@ public class GameControl : MonoBehaviour {
 			if (!demoMode)
 				Array.Copy (tempNerdCarts, nerdCarts, 280);
 			if (scene >= 0)
-				SceneManager.LoadScene (SceneManager.GetSceneAt(scene).name);
+				SceneManager.LoadScene (scene);
 			else if (sceneName != null)
 				SceneManager.LoadScene (sceneName);
 		}
@@ -669,8 +670,16 @@ public class GameControl : MonoBehaviour {
 		{
 			FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
 			SaveData data = new SaveData();
-			if (file.Length > 0)
-				data = (SaveData)bf.Deserialize(file);
+			try
+			{
+				if (file.Length > 0)
+					data = (SaveData)bf.Deserialize(file);
+			}
+			catch (System.Runtime.Serialization.SerializationException e)
+			{
+				// A save that cannot be read starts the game as a first run.
+				Debug.LogError ("The save file could not be read: " + e.Message);
+			}
 			file.Close();
 			if (data.saveGames != null)
 				saveGames = data.saveGames;

@@ -130,8 +130,13 @@ public class GameLandSelect : MonoBehaviour {
 			subtitle.text = "???";
 			return;
         }
-        // The lookup key uses the first three letters of the scene name in lower case, so scene
-        // names need at least three characters.
+        // A node with no scene has no name. The lookup key uses the first three letters of the
+        // scene name in lower case.
+        if(currentLevel.sceneToLoad == "")
+        {
+            subtitle.text = "";
+            return;
+        }
         subtitle.text = LocalizedText.strings["lvl_" + currentLevel.sceneToLoad.Substring(0, 3).ToLower()];
     }
 }

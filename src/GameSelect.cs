@@ -95,9 +95,9 @@ public class GameSelect : MonoBehaviour
                 }
             }
         }
-        // GetKey on Return (not GetKeyDown) fires every frame while held; the
+        // Return counts on the frame it is pressed, so holding it does not repeat the choice; the
         // sceneChanging/transitioning checks are what stop repeated scene loads.
-        if (ReadControls.okPress || Input.GetKey(KeyCode.Return))
+        if (ReadControls.okPress || Input.GetKeyDown(KeyCode.Return))
         {
             if (!GameControl.sceneChanging && !GameControl.transitioning)
             {

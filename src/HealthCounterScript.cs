@@ -45,7 +45,7 @@ public class HealthCounterScript : MonoBehaviour
 		while(healthIcons.Count > numberOfBottles)
 		{
 			// Remove a beer.
-			Destroy(healthIcons[healthIcons.Count - 1]);
+			Destroy(healthIcons[healthIcons.Count - 1].gameObject);
 			healthIcons.RemoveAt(healthIcons.Count - 1);
 		}
 

@@ -43,9 +43,10 @@ public class MapCursor : MonoBehaviour
                 break;
             }
         }
-        transform.position = currentNode.transform.position;
         if (currentNode == null)
             Debug.LogError("The player's starting position doens't match any node on the map!!");
+        else
+            transform.position = currentNode.transform.position;
         if (GameControl.difficulty == 3)
             StartCoroutine("RefillLives");
         StartCoroutine(AnimatePlayer());
@@ -64,7 +65,7 @@ public class MapCursor : MonoBehaviour
             //Don't allow the player to skip levels, the GameControl variable "cheat" disables this
             blockedByLevel = currentLevelTile != null && currentLevelTile.worldAndStage.x != 0 && !currentLevelTile.completed && !GameControl.cheat;
 
-            if (!ignorePlayer)
+            if (!ignorePlayer && currentNode != null)
             {
                 // Input is read only when the cursor sits exactly on its node; between nodes it
                 // just moves.

@@ -153,9 +153,8 @@ public class OptionsMenu : MenuScript
 			{
 				if (GameControl.options.fullScreen)
 				{
-					// Integer division happens before the multiply: a width of 1366 gives 1366 /
-					// 16 = 85, then 765, not 768.
-					Screen.SetResolution(Screen.currentResolution.width, Mathf.FloorToInt(Screen.currentResolution.width / 16 * 9), true);
+					// Multiplied before the division, so a width of 1366 gives 768.
+					Screen.SetResolution(Screen.currentResolution.width, Mathf.FloorToInt(Screen.currentResolution.width * 9 / 16), true);
 				}
 				else
 				{
@@ -166,7 +165,7 @@ public class OptionsMenu : MenuScript
 			{
 				if (GameControl.options.fullScreen)
 				{
-					Screen.SetResolution(Screen.currentResolution.width, Mathf.FloorToInt(Screen.currentResolution.width / 16 * 9), true);
+					Screen.SetResolution(Screen.currentResolution.width, Mathf.FloorToInt(Screen.currentResolution.width * 9 / 16), true);
 				}
 				else
 				{

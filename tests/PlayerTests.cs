@@ -332,7 +332,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(Color.black, heads.heads[2].color);
 	}
 
-	// Job 31: one beer icon a health point.
+	// Job 31: one beer icon a health point, and a hit takes the last icon off the bar.
 	[Fact]
 	public void HealthIconsFollowHealth()
 	{
@@ -344,6 +344,10 @@ public class PlayerJobTests : LevelRig
 		GameControl.playerHealth = 3;
 		EngineHost.Step(2);
 		Assert.Equal(3, counter.healthIcons.Count);
+		player.TakeDamage();
+		EngineHost.Step(2);
+		Assert.Equal(2, counter.healthIcons.Count);
+		Assert.Equal(2, go.transform.childCount);
 	}
 
 	// Job 31: an arrow hidden while the player is in its state shows again once he leaves it.

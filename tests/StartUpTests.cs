@@ -26,6 +26,17 @@ public class StartUpTests : Rig
 		Assert.Equal("Title", Scene);
 	}
 
+	// Job 1: going to a scene by its build index loads that scene.
+	[Fact]
+	public void GoToSceneByBuildIndexLoadsIt()
+	{
+		StartUp.Load();
+		EngineHost.Step(3);
+		GameControl.GoToScene(3);
+		EngineHost.Step();
+		Assert.Equal("Game Select", Scene);
+	}
+
 	[Fact]
 	public void HoldingEscapeQuits()
 	{
