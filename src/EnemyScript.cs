@@ -128,7 +128,7 @@ public class EnemyScript : MonoBehaviour {
 			// invert is a copy, so changing its shader leaves the shared material, and every other
 			// sprite using it, unchanged. With no child sprites both materials stay null.
 			normal = sprites[0].GetComponent<Renderer>().sharedMaterial;
-			invert = Object.Instantiate(normal);
+			invert = Instantiate(normal);
 			invert.shader = Shader.Find(useAlternativeFlashShader ? "Custom/FullyWhite" : "Custom/WhiteOutline");
 		}
 
@@ -257,7 +257,7 @@ public class EnemyScript : MonoBehaviour {
 							//Roll a dice to see if the enemy actually drops it
 							if (Random.Range(0, 99) < dropLikelihood) {
 								//Create the object at the enemy's position
-								GameObject item = Object.Instantiate(drops[i], this.transform.position + deathEffectCenter, Quaternion.identity);
+								GameObject item = Instantiate(drops[i], this.transform.position + deathEffectCenter, Quaternion.identity);
 								// The roll is 0 to 98, so a dropLikelihood of 50 passes on 50 of
 								// 99 rolls and 99 or more always drops. Items with a body launch
 								// up at 20, with x from -4 to 3.
@@ -360,16 +360,16 @@ public class EnemyScript : MonoBehaviour {
 		//Create all death effects
 		foreach (GameObject deathEffect in deathEffects) {
 			// Effects spawn at the same offset point used for drops.
-			Object.Instantiate(deathEffect, this.transform.position + deathEffectCenter, Quaternion.identity);
+			Instantiate(deathEffect, this.transform.position + deathEffectCenter, Quaternion.identity);
 		}
 		foreach (GameObject item in destroyOnDeath) {
 			if (item != null) {
-				Object.Destroy(item);
+				Destroy(item);
 			}
 		}
 		
 		//Destroy the enemy
-		Object.Destroy(this.gameObject);
+		Destroy(this.gameObject);
 
 		//On death actions
 		onDeath.Invoke();
@@ -608,7 +608,7 @@ public class EnemyScript : MonoBehaviour {
 	            }
 
 				foreach (GameObject deathEffect in deathEffects) {
-					GameObject explode = Object.Instantiate(deathEffect, position, Quaternion.identity);
+					GameObject explode = Instantiate(deathEffect, position, Quaternion.identity);
 					explode.transform.localScale *= Random.Range(1f, 2f);
 				}
 

@@ -19,7 +19,7 @@ public class FireShark : MonoBehaviour {
 	}
 
 	public void Destroy() {
-		Object.Destroy(this.gameObject);
+		Destroy(this.gameObject);
 	}
 
 	public void PlaySound() {

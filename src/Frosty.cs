@@ -26,7 +26,7 @@ public class Frosty : MonoBehaviour {
 			anim.PlayFromFrame(0);
 
 			//Spawn Product Of Conception
-			GameObject product = Object.Instantiate(snowball, spawnPoint.position, Quaternion.identity);
+			GameObject product = Instantiate(snowball, spawnPoint.position, Quaternion.identity);
 
 			//Oh god it's moving
 			product.GetComponent<Rigidbody2D>().velocity = snowVelocity;

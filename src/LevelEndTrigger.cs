@@ -15,7 +15,7 @@ public class LevelEndTrigger : MonoBehaviour
 			// Parented to the camera so it stays centred as the camera moves.
 			clearScreen.transform.parent = CameraScript.mainCamera.transform;
 			clearScreen.SetActive(true);
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 }

@@ -17,8 +17,8 @@ public class MikeUnlock : MonoBehaviour
 		// replay.
 		if (GameControl.avgn1Characters[2])
 		{
-			Object.Destroy(mikeAnim.gameObject);
-			Object.Destroy(base.gameObject);
+			Destroy(mikeAnim.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -60,8 +60,8 @@ public class MikeUnlock : MonoBehaviour
 		mikeAnim.Stop();
 		mikeAnim.GetComponent<tk2dSprite>().SetSprite("mike-idle0");
 		yield return new WaitForSeconds(0.25f);
-		Object.Instantiate(effect, mike.position + Vector3.up, Quaternion.identity);
-		Object.Destroy(mike.gameObject);
+		Instantiate(effect, mike.position + Vector3.up, Quaternion.identity);
+		Destroy(mike.gameObject);
 		yield return new WaitForSeconds(0.25f);
 		// Unlock is recorded before saving, the head sprites refresh first, and the all-characters
 		// achievement is checked after.

@@ -37,15 +37,15 @@ public class Naggi : MonoBehaviour
 			hitbox.enabled = true;
 		}
 		// Activates once the player is more than 4 units to its right.
-		if (!active && base.transform.position.x < PlayerScript.instance.transform.position.x - 4f)
+		if (!active && transform.position.x < PlayerScript.instance.transform.position.x - 4f)
 		{
 			active = true;
 		}
 		if (active)
 		{
 			// Lerp by speed times deltaTime eases toward the follow point, slowing as it nears.
-			base.transform.position = Vector2.Lerp(base.transform.position, (Vector2)followObject.position + offset, flyingSpeed * Time.deltaTime);
-			base.transform.localScale = ((base.transform.position.x > PlayerScript.instance.transform.position.x) ? new Vector3(-1f, 1f, 1f) : new Vector3(1f, 1f, 1f));
+			transform.position = Vector2.Lerp(transform.position, (Vector2)followObject.position + offset, flyingSpeed * Time.deltaTime);
+			transform.localScale = ((transform.position.x > PlayerScript.instance.transform.position.x) ? new Vector3(-1f, 1f, 1f) : new Vector3(1f, 1f, 1f));
 			// Random 0.9 to 1.1 flicker scale is skipped when flicker is disabled or paused.
 			if (!GameControl.options.noFlicker && !GameControl.gamePaused)
 			{

@@ -12,7 +12,7 @@ public class Umbrella : MonoBehaviour
 
 	private void Update()
 	{
-		if (PlayerScript.instance.transform.parent == base.transform)
+		if (PlayerScript.instance.transform.parent == transform)
 		{
 			// While the player is parented to this object (standing on it), it sinks instead of
 			// rising.
@@ -22,19 +22,19 @@ public class Umbrella : MonoBehaviour
 		{
 			targetUpSpeed = upSpeed;
 		}
-		if (CameraScript.mainCamera.activeRect.Contains(base.transform.position))
+		if (CameraScript.mainCamera.activeRect.Contains(transform.position))
 		{
 			// Speed only eases toward the target while on screen; off screen it keeps its last
 			// speed.
 			currentUpSpeed = Mathf.MoveTowards(currentUpSpeed, targetUpSpeed, 5f * Time.deltaTime);
 		}
-		base.transform.Translate(Vector3.up * currentUpSpeed * Time.deltaTime);
+		transform.Translate(Vector3.up * currentUpSpeed * Time.deltaTime);
 		// Wraps from y 15 back to -2 so the platform loops upward forever.
-		if (base.transform.position.y >= 15f)
+		if (transform.position.y >= 15f)
 		{
-			Vector3 position = base.transform.position;
+			Vector3 position = transform.position;
 			position.y = -2f;
-			base.transform.position = position;
+			transform.position = position;
 		}
 	}
 }

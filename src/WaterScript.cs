@@ -24,7 +24,7 @@ public class WaterScript : MonoBehaviour
 
 	private void Update()
 	{
-		waterLevel = base.transform.position.y;
+		waterLevel = transform.position.y;
 		// Audio muffles only once the player is 1.3125 below the surface, not merely touching the
 		// water.
 		bool flag = PlayerScript.instance.underwater && PlayerScript.instance.transform.position.y < waterLevel - 1.3125f;
