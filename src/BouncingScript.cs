@@ -220,9 +220,9 @@ public class BouncingScript : MonoBehaviour
 			Debug.DrawRay (v, -Vector2.up, Color.red);
 			
 			// The buffer keeps at most five hits per ray.
-			int num = Physics2D.RaycastNonAlloc (v, -Vector2.up, hits, 0.2f, ~(1 << LayerMask.NameToLayer ("Player") | 1 << LayerMask.NameToLayer ("Enemy")));
+			int hitCount = Physics2D.RaycastNonAlloc (v, -Vector2.up, hits, 0.2f, ~(1 << LayerMask.NameToLayer ("Player") | 1 << LayerMask.NameToLayer ("Enemy")));
 			
-			for (int j = 0; j < num; j++) {
+			for (int j = 0; j < hitCount; j++) {
 				RaycastHit2D hit = hits [j];
 
 				if (hit.collider != null && !hit.collider.isTrigger) {

@@ -20,9 +20,9 @@ public class Loading : MonoBehaviour
         if (Time.timeSinceLevelLoad > 1f)
         {
             // Cycles 0-3 dots, each count held for speed worth of timer. Example: speed 0.5 gives
-            // num = 2 when timer is 1.2.
-            int num = Mathf.FloorToInt((timer % (speed * 4)) / speed);
-            textObject.text = LocalizedText.strings["loading"] + new string('.', num);
+            // dots = 2 when timer is 1.2.
+            int dots = Mathf.FloorToInt((timer % (speed * 4)) / speed);
+            textObject.text = LocalizedText.strings["loading"] + new string('.', dots);
             // Timer advances a fixed 1/60 per frame, so the dot speed follows frame rate rather
             // than real time.
             timer += 1f / 60;

@@ -195,10 +195,10 @@ public class MenuScript : MonoBehaviour
 		ScaleItem (newItemMesh);
         menuItems.Add(newItem);
     }
-	public void SetItemText(int item, string text1)
+	public void SetItemText(int item, string text)
 	{
         tk2dTextMesh itemText = menuItems[item].GetComponent<tk2dTextMesh>();
-        itemText.text = text1;
+        itemText.text = text;
 		ScaleItem (itemText);
     }
 	/// <summary>

@@ -49,8 +49,8 @@ public class Naggi : MonoBehaviour
 			// Random 0.9 to 1.1 flicker scale is skipped when flicker is disabled or paused.
 			if (!GameControl.options.noFlicker && !GameControl.gamePaused)
 			{
-				float num = Random.Range(0.9f, 1.1f);
-				effects.transform.localScale = new Vector3(num, num, 1f);
+				float scale = Random.Range(0.9f, 1.1f);
+				effects.transform.localScale = new Vector3(scale, scale, 1f);
 			}
 		}
 	}

@@ -37,8 +37,8 @@ public class RailRunner : MonoBehaviour {
 			p.x += (moveSpeed / steps) * Time.deltaTime * dir;
 			p.y = Rail.Evaluate (p.x);
 
-			float proc = Vector3.Distance (cur, p);
-			currentSpeed += proc;
+			float stepDistance = Vector3.Distance (cur, p);
+			currentSpeed += stepDistance;
 			cur = p;
 
 			if (currentSpeed >= desiredSpeed) break;
@@ -52,16 +52,16 @@ public class RailRunner : MonoBehaviour {
 			Vector2 origin = new Vector2 (transform.position.x, (transform.position.y + 0.2f));
 
 
-			RaycastHit2D M = Physics2D.Raycast (origin, Vector2.down, 1.5f, groundedLayerMask.value);
+			RaycastHit2D hit = Physics2D.Raycast (origin, Vector2.down, 1.5f, groundedLayerMask.value);
 
 
 			Debug.DrawLine (origin, origin + Vector2.down.normalized * 1.5f, Color.cyan);
 
 
-			if (M) {
+			if (hit) {
 				// GroundAngle keeps its last value when nothing is hit. It is converted with
 				// Rad2Deg below, so MathUtil.SignedAngle is used here as returning radians.
-				GroundAngle = -MathUtil.SignedAngle (Vector3.up, (Vector3)M.normal);
+				GroundAngle = -MathUtil.SignedAngle (Vector3.up, (Vector3)hit.normal);
 			}
 
 			{

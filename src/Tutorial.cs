@@ -280,8 +280,8 @@ public class Tutorial : MonoBehaviour {
 	{
 		if(buttonName.Contains("Button"))
 		{
-			int num = buttonName.IndexOf("Button") + 6;
-			return "button " + buttonName.Substring(num);
+			int numberStart = buttonName.IndexOf("Button") + 6;
+			return "button " + buttonName.Substring(numberStart);
 		}
 		else if(buttonName.StartsWith("Joystick"))
 		{

@@ -51,12 +51,11 @@ public class UpDownSpikes : MonoBehaviour
 		// at y 0 it is 0 (fully shown).
 		clipRect.y = Mathf.Clamp01((0f - spikes.transform.localPosition.y) / (1f + extraHeight));
 		spikes.ClipRect = clipRect;
-		Collider2D[] array = hitBoxes;
-		foreach (Collider2D collider2D in array)
+		foreach (Collider2D hitBox in hitBoxes)
 		{
 			// Hitboxes are live only once the spikes are more than halfway up, so the wind-up peek
 			// at -0.75 - extraHeight never hurts.
-			collider2D.enabled = spikes.transform.localPosition.y > -0.5f - extraHeight;
+			hitBox.enabled = spikes.transform.localPosition.y > -0.5f - extraHeight;
 		}
 	}
 

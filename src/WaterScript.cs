@@ -15,11 +15,11 @@ public class WaterScript : MonoBehaviour
 
 	private void Awake()
 	{
-		BoxCollider2D component = GetComponent<BoxCollider2D>();
+		BoxCollider2D boxCollider = GetComponent<BoxCollider2D>();
 		// Trimming 0.5 off the height and shifting the offset down 0.25 keeps the bottom edge in
 		// place and lowers only the top by 0.5.
-		component.size = new Vector2(component.size.x, component.size.y - 0.5f);
-		component.offset = new Vector2(component.offset.x, component.offset.y - 0.25f);
+		boxCollider.size = new Vector2(boxCollider.size.x, boxCollider.size.y - 0.5f);
+		boxCollider.offset = new Vector2(boxCollider.offset.x, boxCollider.offset.y - 0.25f);
 	}
 
 	private void Update()
@@ -27,16 +27,16 @@ public class WaterScript : MonoBehaviour
 		waterLevel = transform.position.y;
 		// Audio muffles only once the player is 1.3125 below the surface, not merely touching the
 		// water.
-		bool flag = PlayerScript.instance.underwater && PlayerScript.instance.transform.position.y < waterLevel - 1.3125f;
+		bool submerged = PlayerScript.instance.underwater && PlayerScript.instance.transform.position.y < waterLevel - 1.3125f;
 		if (!GameControl.gamePaused)
 		{
-			// The flag stops a snapshot transition from restarting every frame.
-			if (!underwaterAudio & flag)
+			// underwaterAudio stops a snapshot transition from restarting every frame.
+			if (!underwaterAudio && submerged)
 			{
 				underwaterAudioSnapshot.TransitionTo(0.1f);
 				underwaterAudio = true;
 			}
-			else if (underwaterAudio && !flag)
+			else if (underwaterAudio && !submerged)
 			{
 				normalAudioSnapshot.TransitionTo(0.1f);
 				underwaterAudio = false;
