@@ -198,7 +198,7 @@ public class EnemyScript : MonoBehaviour {
 	/// <summary> Registers a bullet hit and checks if enough damage to enemy was done to kill </summary> 
 	public void OnBulletHit(GameObject bullet) {
 		if (!beingHit) {
-			bool SuperScope = (((PlayerScript.instance.avgn1Superscope && PlayerScript.instance.avgn1) || (GameControl.upgrade_SuperScope && !PlayerScript.instance.avgn1)) && PlayerScript.currentCharacter == 0);
+			bool superScope = (((PlayerScript.instance.avgn1Superscope && PlayerScript.instance.avgn1) || (GameControl.upgrade_SuperScope && !PlayerScript.instance.avgn1)) && PlayerScript.currentCharacter == 0);
 			beingHit = true;
 			// Refilled before damage is taken, so a single hit only kills if it deals 200 or more.
 			if (infiniteHealth)
@@ -216,22 +216,22 @@ public class EnemyScript : MonoBehaviour {
 					}
 
 					//Deal damage to enemy
-					health -= (SuperScope) ? ((PlayerScript.instance.avgn1) ? GameControl.bulletStrength * 3 : GameControl.bulletStrength * 1.3f) : (GameControl.bulletStrength * ((script != null) ? script.bulletStrength : 1f));
+					health -= (superScope) ? ((PlayerScript.instance.avgn1) ? GameControl.bulletStrength * 3 : GameControl.bulletStrength * 1.3f) : (GameControl.bulletStrength * ((script != null) ? script.bulletStrength : 1f));
 					
 					//Health depletes in some enemies per hit
 					if (affectOtherEnemy != null) {
 						// The linked enemy takes base damage only, without the bullet's own
 						// multiplier.
-						affectOtherEnemy.SendMessage("TakeDamage", (SuperScope) ? GameControl.bulletStrength * 1.3f : GameControl.bulletStrength);
+						affectOtherEnemy.SendMessage("TakeDamage", (superScope) ? GameControl.bulletStrength * 1.3f : GameControl.bulletStrength);
 					}
 
 					//Charged shots do more damage to certain things
 					if (bullet != null && bullet.GetComponent<BulletScript>() != null && bullet.GetComponent<BulletScript>().charged) {
 						// Added on top of the normal damage: strength 2 with a bullet factor of 1
 						// gives 2 + 10 = 12 in total.
-						health -= (SuperScope) ? (GameControl.bulletStrength * 6.5f) : (GameControl.bulletStrength * 5 * ((script != null) ? script.bulletStrength : 1f));
+						health -= (superScope) ? (GameControl.bulletStrength * 6.5f) : (GameControl.bulletStrength * 5 * ((script != null) ? script.bulletStrength : 1f));
 						if (affectOtherEnemy != null)
-							affectOtherEnemy.SendMessage("TakeDamage", (SuperScope) ? (GameControl.bulletStrength * 6.5f) : (GameControl.bulletStrength * 5 * ((script != null) ? script.bulletStrength : 1f)));
+							affectOtherEnemy.SendMessage("TakeDamage", (superScope) ? (GameControl.bulletStrength * 6.5f) : (GameControl.bulletStrength * 5 * ((script != null) ? script.bulletStrength : 1f)));
 					}
 					
 					//Play a hit sound

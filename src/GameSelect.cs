@@ -283,7 +283,7 @@ public class GameSelect : MonoBehaviour
 
 
         // Floored, so 99.9% shows as 99 and 100% appears only when every item is done.
-        percentage = Mathf.FloorToInt(((float)categoriesCompleted / (float)totalCategories) * 100);
+        percentage = Mathf.FloorToInt((categoriesCompleted / totalCategories) * 100);
 
         // Example: 3725 s shows as 01:02:05; the seconds are floored like the hours and minutes.
         timeText.text = Mathf.FloorToInt(playTime / 3600).ToString("00") + ":" +

@@ -27,7 +27,7 @@ public class MapAnimation : MonoBehaviour
             {
                 // Map frames cycle 0-3 on each beat; the clouds toggle between two frames and the
                 // shadow copies the cloud frame.
-                string pathToSprite = (finalTower ? "tower_transparent_version/" : "map/") + ((int)Mathf.Repeat((float)beat, 4)).ToString();
+                string pathToSprite = (finalTower ? "tower_transparent_version/" : "map/") + ((int)Mathf.Repeat(beat, 4)).ToString();
                 mapSprite.SetSprite(pathToSprite);
                 if (!finalTower)
                 {

@@ -39,7 +39,7 @@ public class MenuScript : MonoBehaviour
         sounds.bypassListenerEffects = true;
         if (cursor == null)
         {
-            cursor = (GameObject)Instantiate(cursorPrefab, transform.position, transform.rotation);
+            cursor = Instantiate(cursorPrefab, transform.position, transform.rotation);
         }
         cursor.transform.parent = transform;
         cursor.layer = gameObject.layer;
@@ -63,7 +63,7 @@ public class MenuScript : MonoBehaviour
 		}
         if (cursor == null)
         {
-            cursor = (GameObject)Instantiate(cursorPrefab, transform.position, transform.rotation);
+            cursor = Instantiate(cursorPrefab, transform.position, transform.rotation);
         }
         cursor.transform.parent = transform;
         cursor.layer = gameObject.layer;
@@ -185,7 +185,7 @@ public class MenuScript : MonoBehaviour
         Vector3 spawnPosition = transform.position;
         // Spawns at the row the item will occupy, matching the layout Update enforces.
         spawnPosition.y -= menuItems.Count * leading;
-        GameObject newItem = (GameObject)Instantiate(menuItemPrefab, spawnPosition, transform.rotation);
+        GameObject newItem = Instantiate(menuItemPrefab, spawnPosition, transform.rotation);
         newItem.transform.parent = transform;
         newItem.layer = gameObject.layer;
         newItem.name = name;

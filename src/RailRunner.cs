@@ -61,7 +61,7 @@ public class RailRunner : MonoBehaviour {
 			if (hit) {
 				// GroundAngle keeps its last value when nothing is hit. It is converted with
 				// Rad2Deg below, so MathUtil.SignedAngle is used here as returning radians.
-				GroundAngle = -MathUtil.SignedAngle (Vector3.up, (Vector3)hit.normal);
+				GroundAngle = -MathUtil.SignedAngle (Vector3.up, hit.normal);
 			}
 
 			{

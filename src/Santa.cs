@@ -29,7 +29,7 @@ public class Santa : MonoBehaviour {
 			// lastThrow starts at 0, so the first gift comes as soon as Time.time passes
 			// throwTime.
 			if (!enemyScript.dead && Time.time - lastThrow > throwTime) {
-				GameObject gift = (GameObject)Instantiate (shittyGift, spawnPoint.position, Quaternion.identity);
+				GameObject gift = Instantiate (shittyGift, spawnPoint.position, Quaternion.identity);
 				gift.GetComponent<Rigidbody2D> ().velocity = new Vector2 (Random.Range (giftVelocityMin.x, giftVelocityMax.x), Random.Range (giftVelocityMin.y, giftVelocityMax.y));
 				lastThrow = Time.time;
 			}

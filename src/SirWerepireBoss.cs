@@ -57,9 +57,9 @@ public class SirWerepireBoss : MonoBehaviour
         float maxSpriteA = initialHealth - transformAtHealth;
         // Moon alpha rises from 0 at full vampire health to 0.5 at the transform threshold. For
         // example, with initial health 100, threshold 50 and health 75: 0.5 - 25/50/2 = 0.25.
-        float sprite = 0.5f - ((vampire.health - transformAtHealth) / (maxSpriteA) / 2);
-        sprite = Mathf.Clamp01(sprite);
-        moonSprite.color = new Color(1, 1, 1, sprite);
+        float moonAlpha = 0.5f - ((vampire.health - transformAtHealth) / (maxSpriteA) / 2);
+        moonAlpha = Mathf.Clamp01(moonAlpha);
+        moonSprite.color = new Color(1, 1, 1, moonAlpha);
 
         if (vampire != null)
         {
@@ -194,7 +194,7 @@ public class SirWerepireBoss : MonoBehaviour
                 SpiralMovement fireballClone = Instantiate(fireball, spawnPosition, vampire.transform.rotation);
                 // Each of the three fireballs gets a different start point and radius (0, 0.5, 1)
                 // so their spirals do not overlap.
-                fireballClone.circleStartPoint = j * 1f;
+                fireballClone.circleStartPoint = j;
                 fireballClone.circleSize = j / 2f;
             }
         }
@@ -383,7 +383,7 @@ public class SirWerepireBoss : MonoBehaviour
             for (int i = 0; i < 3; i++)
             {
                 SpiralMovement fireballClone = Instantiate(fireball, spawnPosition, vampire.transform.rotation);
-                fireballClone.circleStartPoint = i * 1f;
+                fireballClone.circleStartPoint = i;
                 fireballClone.circleSize = i / 2f;
                 // The tag lets every spiral fireball be cleared once the ghost is defeated.
                 fireballClone.tag = "Spawned";

@@ -29,8 +29,8 @@ public class SnowBastard : MonoBehaviour {
 	}
 
 	public void ThrowSnowBalls () {
-		GameObject snow1 = (GameObject)Instantiate (snowball, transform.position, Quaternion.identity);
-		GameObject snow2 = (GameObject)Instantiate (snowball, transform.position, Quaternion.identity);
+		GameObject snow1 = Instantiate (snowball, transform.position, Quaternion.identity);
+		GameObject snow2 = Instantiate (snowball, transform.position, Quaternion.identity);
 		snow1.GetComponent<Rigidbody2D> ().velocity = snowballVelocity;
 		// The second snowball mirrors the first horizontally.
 		snow2.GetComponent<Rigidbody2D> ().velocity = new Vector2 (-snowballVelocity.x, snowballVelocity.y);

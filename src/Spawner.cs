@@ -21,7 +21,7 @@ public class Spawner : MonoBehaviour
 		if (timer >= interval)
 		{
 			timer -= interval;
-			GameObject spawned = (GameObject)Instantiate (prefab, transform.position, transform.rotation);
+			GameObject spawned = Instantiate (prefab, transform.position, transform.rotation);
 			spawned.tag = "Spawned";
 		}
 	}

@@ -23,7 +23,7 @@ public class TutorialMonster : MonoBehaviour {
 		Vector3 bulge = transform.position;
 		// Mike is spawned one unit below the monster.
 		bulge.y--;
-        GameObject newMike = (GameObject)Instantiate(mike,bulge,Quaternion.identity);
+        GameObject newMike = Instantiate(mike,bulge,Quaternion.identity);
 		tutorialControl.mike = newMike.GetComponent<Mike>();
 		foreach(GameObject e in effects)
 		{

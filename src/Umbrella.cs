@@ -16,7 +16,7 @@ public class Umbrella : MonoBehaviour
 		{
 			// While the player is parented to this object (standing on it), it sinks instead of
 			// rising.
-			targetUpSpeed = (0f - downSpeed);
+			targetUpSpeed = -downSpeed;
 		}
 		else
 		{

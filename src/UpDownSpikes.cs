@@ -49,7 +49,7 @@ public class UpDownSpikes : MonoBehaviour
 		Rect clipRect = spikes.ClipRect;
 		// Clip fraction is depth over full travel: at y -0.75 with extraHeight 0 the clip is 0.75;
 		// at y 0 it is 0 (fully shown).
-		clipRect.y = Mathf.Clamp01((0f - spikes.transform.localPosition.y) / (1f + extraHeight));
+		clipRect.y = Mathf.Clamp01((-spikes.transform.localPosition.y) / (1f + extraHeight));
 		spikes.ClipRect = clipRect;
 		foreach (Collider2D hitBox in hitBoxes)
 		{

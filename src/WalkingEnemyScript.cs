@@ -110,9 +110,9 @@ public class WalkingEnemyScript : EnemyScript {
 
 					// Edge probes go 0.25 beyond the bottom corners of the hitbox, or the top
 					// corners when on the ceiling. A missing or trigger hit counts as an edge.
-					Vector2 bodyPos = new Vector2 (this.transform.position.x - ((float)(hitBox).size.x / 2f), this.transform.position.y + hitBox.offset.y - ((float)(hitBox).size.y / 2f));
+					Vector2 bodyPos = new Vector2 (this.transform.position.x - (hitBox.size.x / 2f), this.transform.position.y + hitBox.offset.y - (hitBox.size.y / 2f));
 					if (onCieling) {
-						bodyPos.y = this.transform.position.y - hitBox.offset.y + ((float)(hitBox).size.y / 2f);
+						bodyPos.y = this.transform.position.y - hitBox.offset.y + (hitBox.size.y / 2f);
 					}
 
 					RaycastHit2D leftHit = Physics2D.Raycast (bodyPos, onCieling ? Vector2.up : -Vector2.up, 0.25f, layerMask);
@@ -121,9 +121,9 @@ public class WalkingEnemyScript : EnemyScript {
 						direction = 1;
 						body.velocity = new Vector2 (walkingSpeed, GetComponent<Rigidbody2D> ().velocity.y);
 					}
-					bodyPos = new Vector2 (this.transform.position.x + ((float)(hitBox).size.x / 2f), this.transform.position.y + hitBox.offset.y - ((float)(hitBox).size.y / 2f));
+					bodyPos = new Vector2 (this.transform.position.x + (hitBox.size.x / 2f), this.transform.position.y + hitBox.offset.y - (hitBox.size.y / 2f));
 					if (onCieling) {
-						bodyPos.y = this.transform.position.y - hitBox.offset.y + ((float)(hitBox).size.y / 2f);
+						bodyPos.y = this.transform.position.y - hitBox.offset.y + (hitBox.size.y / 2f);
 					}
 					RaycastHit2D rightHit = Physics2D.Raycast (bodyPos, onCieling ? Vector2.up : -Vector2.up, 0.25f, layerMask);
 					// The right probe is checked second, so it wins when both sides lack ground.

@@ -51,7 +51,7 @@ public class WerepireZombie : MonoBehaviour {
 		Vector3 dropSpawnPosition = transform.position;
 		// Drop spawns at this object's x on a fixed y of -2.25 and is launched upward at 14.
 		dropSpawnPosition.y = -2.25f;
-		GameObject droppedObject = (GameObject)Instantiate(sexforce, dropSpawnPosition, Quaternion.identity);
+		GameObject droppedObject = Instantiate(sexforce, dropSpawnPosition, Quaternion.identity);
 		droppedObject.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 14);
 		ParticleSystem.EmissionModule emResurrection = particles.emission;
 		emResurrection.enabled = true;

@@ -19,8 +19,8 @@ public class avgn1SuperScope : PickupScript {
 
 		// The upper bound is exclusive, so one of the six keys from scope1-0 to scope1-5 is
 		// chosen.
-		int text = Random.Range(0, 6);
+		int line = Random.Range(0, 6);
 
-		DialogueScript.instance.DisplayText(new Dialogue(LocalizedText.strings["scope1-" + text]));
+		DialogueScript.instance.DisplayText(new Dialogue(LocalizedText.strings["scope1-" + line]));
 	}
 }
