@@ -3,7 +3,7 @@ using Xunit;
 
 public class BossTests : LevelRig
 {
-	// Job 26: the werewolf drags itself the way it faces, pulse after pulse, while the player
+	// The werewolf drags itself the way it faces, pulse after pulse, while the player
 	// stays near.
 	[Fact]
 	public void WerewolfDragsTheWayItFaces()
@@ -48,7 +48,7 @@ public class BossTests : LevelRig
 		Assert.True(werewolf.position.x > start + 1.5f);
 	}
 
-	// Job 27: the tower's last hit completes the level, then the credits roll in the scene.
+	// The tower's last hit completes the level, then the credits roll in the scene.
 	[Fact]
 	public void FinishingTheRabbitCompletesTheTowerAndRollsTheCredits()
 	{
@@ -81,7 +81,7 @@ public class BossTests : LevelRig
 		Assert.False(MusicPlayer.instance.music.loop);
 	}
 
-	// Job 27: the final boss's cutscene shows each of its lines, the two queued ones included.
+	// The final boss's cutscene shows each of its lines, the two queued ones included.
 	[Fact]
 	public void FinalBossCutSceneShowsEveryLine()
 	{
@@ -121,7 +121,7 @@ public class BossTests : LevelRig
 			Assert.Contains(shown, t => t.EndsWith("final-" + line));
 	}
 
-	// Job 27: the second campaign's final boss throws its waving fireball at the player in its
+	// The second campaign's final boss throws its waving fireball at the player in its
 	// first phase.
 	[Fact]
 	public void FredThrowsFireballsInHisFirstPhase()

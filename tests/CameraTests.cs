@@ -3,7 +3,7 @@ using Xunit;
 
 public class CameraTests : LevelRig
 {
-	// Job 32: the camera follows the player along x, and stops at a hard limit however far across
+	// The camera follows the player along x, and stops at a hard limit however far across
 	// a wide level it stands.
 	[Fact]
 	public void CameraFollowsThePlayerUpToAHardLimit()

@@ -3,7 +3,7 @@ using Xunit;
 
 public class EnemyTests : LevelRig
 {
-	// Job 15: an enemy walking into the player takes one health off him.
+	// An enemy walking into the player takes one health off him.
 	[Fact]
 	public void WalkingEnemyHurtsThePlayer()
 	{
@@ -100,7 +100,7 @@ public class EnemyTests : LevelRig
 		Assert.True(linked.health <= 8);
 	}
 
-	// Job 26: the boss bar shrinks with the linked boss's health, and a dying boss without a
+	// The boss bar shrinks with the linked boss's health, and a dying boss without a
 	// collider explodes where it is.
 	[Fact]
 	public void BossBarFollowsHealthAndExplosionsStayAtTheBoss()

@@ -3,7 +3,7 @@ using Xunit;
 
 public class FlowTests : LevelRig
 {
-	// Job 2: on the title menu down moves the cursor to the options, which open in its place, and
+	// On the title menu down moves the cursor to the options, which open in its place, and
 	// releasing jump after half a second on start goes to Save Select.
 	[Fact]
 	public void TitleMenuOpensTheOptionsAndStartsTheGame()
@@ -29,7 +29,7 @@ public class FlowTests : LevelRig
 		Assert.Equal("Save Select", Scene);
 	}
 
-	// Job 4: left on Sound Volume lowers it by the increment, on the mixer too, and Exit saves.
+	// Left on Sound Volume lowers it by the increment, on the mixer too, and Exit saves.
 	[Fact]
 	public void OptionsLowerTheSoundVolume()
 	{
@@ -43,7 +43,7 @@ public class FlowTests : LevelRig
 		Assert.Equal("Title", Scene);
 	}
 
-	// Job 7: the first campaign's play time shows in whole seconds, and confirming it with no
+	// The first campaign's play time shows in whole seconds, and confirming it with no
 	// progress starts its intro.
 	[Fact]
 	public void GameSelectStartsTheSecondCampaignIntro()
@@ -84,7 +84,7 @@ public class FlowTests : LevelRig
 		Assert.Equal("Intro AVGN1", Scene);
 	}
 
-	// Job 8: start skips the intro to the first level.
+	// Start skips the intro to the first level.
 	[Fact]
 	public void StartSkipsTheIntro()
 	{
@@ -102,7 +102,7 @@ public class FlowTests : LevelRig
 		Assert.Equal("0 - 0", Scene);
 	}
 
-	// Job 22: start pauses the level; quitting from the pause menu goes back to the world's map.
+	// Start pauses the level; quitting from the pause menu goes back to the world's map.
 	[Fact]
 	public void PauseAndQuitToTheMap()
 	{
@@ -117,7 +117,7 @@ public class FlowTests : LevelRig
 		Assert.Equal("Map", Scene);
 	}
 
-	// Job 23: a line is typed letter by letter into the dialogue box.
+	// A line is typed letter by letter into the dialogue box.
 	[Fact]
 	public void DialogueTypesTheLine()
 	{
@@ -130,7 +130,7 @@ public class FlowTests : LevelRig
 		Assert.EndsWith("hi there", dialogue.GetComponent<tk2dTextMesh>().text.TrimEnd());
 	}
 
-	// Job 28: the second campaign's credits unlock the tower the first time both are beaten.
+	// The second campaign's credits unlock the tower the first time both are beaten.
 	[Fact]
 	public void CreditsUnlockTheTower()
 	{

@@ -5,7 +5,7 @@ using Xunit;
 
 public class LanguageTests : Rig
 {
-	// Job 33: a saved language choice is loaded at start-up, and the options menu loads the next.
+	// A saved language choice is loaded at start-up, and the options menu loads the next.
 	[Fact]
 	public void SavedFrenchIsLoadedAtStartUp()
 	{

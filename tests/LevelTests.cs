@@ -12,7 +12,7 @@ public class LevelTests : Rig
 		return player;
 	}
 
-	// Job 17: a bullet hits the colour switch, which colours the blocks for its count, then greys them.
+	// A bullet hits the colour switch, which colours the blocks for its count, then greys them.
 	[Fact]
 	public void BulletOnColourSwitchShowsTheColourBlocks()
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 public class MenuTests : Rig
 {
-	// Job 5: an action is rebound to the next key pressed, Save and Exit keeps the bindings, and a
+	// An action is rebound to the next key pressed, Save and Exit keeps the bindings, and a
 	// ReadControls started later uses them.
 	[Fact]
 	public void RebindingIsSavedAndUsedByTheNextReadControls()
@@ -60,7 +60,7 @@ public class MenuTests : Rig
 		Assert.Empty(actions.shoot.Bindings);
 	}
 
-	// Job 4 and 33: left and right on Language load the next language's table, and a label whose
+	// Left and right on Language load the next language's table, and a label whose
 	// Update runs before the menu's shows it by the next frame.
 	[Fact]
 	public void OptionsMenuLoadsTheNextLanguage()

@@ -3,7 +3,7 @@ using Xunit;
 
 public class PlayerTests : LevelRig
 {
-	// Job 10: the player runs right while right is held, a jump leaves the floor and lands, and up
+	// The player runs right while right is held, a jump leaves the floor and lands, and up
 	// climbs the ladder he stands at.
 	[Fact]
 	public void PlayerRunsAndJumps()
@@ -37,11 +37,11 @@ public class PlayerTests : LevelRig
 	}
 }
 
-public class PlayerJobTests : LevelRig
+public class PlayerActionTests : LevelRig
 {
 	static int Bullets() { return Object.FindObjectsOfType<BulletScript>().Length; }
 
-	// Job 11: a shot fires one bullet that flies on and kills an enemy several units away, and
+	// A shot fires one bullet that flies on and kills an enemy several units away, and
 	// three with the double-shot upgrade.
 	[Fact]
 	public void ShootingFiresBulletsByWeaponLevel()
@@ -59,7 +59,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(3, Bullets());
 	}
 
-	// Job 11: with autofire the punch button charges; a hit cancels the charge and the gun fires
+	// With autofire the punch button charges; a hit cancels the charge and the gun fires
 	// again.
 	[Fact]
 	public void HitDuringAnAutofireChargeLeavesTheGunWorking()
@@ -81,7 +81,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(1, Bullets());
 	}
 
-	// Job 19: a cart grabs a rail only from past its middle, rides it to its exit although it
+	// A cart grabs a rail only from past its middle, rides it to its exit although it
 	// touches another trigger on the way, and is let go there.
 	[Fact]
 	public void CartRidesARailToItsExit()
@@ -113,7 +113,7 @@ public class PlayerJobTests : LevelRig
 		Assert.False(rail.GetComponent<BoxCollider2D>().enabled);
 	}
 
-	// Job 12: touching the cape collects it, saves it and shows the upgrade lines.
+	// Touching the cape collects it, saves it and shows the upgrade lines.
 	[Fact]
 	public void CapeUpgradeIsCollectedAndSaved()
 	{
@@ -128,7 +128,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(LocalizedText.strings["name_upgrade"], DialogueScript.instance.dialogueQueue[0].character);
 	}
 
-	// Job 13: a beer adds one health up to the most.
+	// A beer adds one health up to the most.
 	[Fact]
 	public void BeerAddsHealth()
 	{
@@ -139,7 +139,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(2, GameControl.playerHealth);
 	}
 
-	// Job 14: the item button drinks the keg back to full health, and the empty keg is gone.
+	// The item button drinks the keg back to full health, and the empty keg is gone.
 	[Fact]
 	public void KegRefillsHealth()
 	{
@@ -161,7 +161,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(0, box.ammo);
 	}
 
-	// Job 16: an instant-death block kills the player and the stage reloads.
+	// An instant-death block kills the player and the stage reloads.
 	[Fact]
 	public void InstantDeathKillsAndReloads()
 	{
@@ -180,7 +180,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(1, GameControl.levelDeaths);
 	}
 
-	// Job 18: in the gravity-flip mode a jump turns gravity over, shows the first hint and lands
+	// In the gravity-flip mode a jump turns gravity over, shows the first hint and lands
 	// the player on the ceiling; the next jump brings him back to the floor.
 	[Fact]
 	public void JumpFlipsGravityInFlipMode()
@@ -205,7 +205,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(0, player.transform.position.y, 1);
 	}
 
-	// Job 19: running into a surfboard mounts it and starts the shoot-'em-up.
+	// Running into a surfboard mounts it and starts the shoot-'em-up.
 	[Fact]
 	public void SurfboardStartsTheShmup()
 	{
@@ -220,7 +220,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(CameraScript.CameraMode.AutoScroll, cameraScript.currentMode);
 	}
 
-	// Job 20: a checkpoint becomes the respawn point, and the last life lost ends in Game Over.
+	// A checkpoint becomes the respawn point, and the last life lost ends in Game Over.
 	[Fact]
 	public void CheckpointThenGameOver()
 	{
@@ -256,7 +256,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(GameControl.startLives, GameControl.playerLives);
 	}
 
-	// Job 21: the level end shows the clear screen, which keeps the best time, and the stage-clear
+	// The level end shows the clear screen, which keeps the best time, and the stage-clear
 	// animation's end marks the level completed.
 	[Fact]
 	public void LevelEndRecordsTheBestTime()
@@ -285,7 +285,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal("Stage Clear", Scene);
 	}
 
-	// Job 21: landing on the plunger holds the player, blows the level up, then shows the clear screen.
+	// Landing on the plunger holds the player, blows the level up, then shows the clear screen.
 	[Fact]
 	public void PlungerBlowsUpTheLevel()
 	{
@@ -307,7 +307,7 @@ public class PlayerJobTests : LevelRig
 		Assert.True(clear.activeSelf);
 	}
 
-	// Job 29: meeting G Guy unlocks him, and the right bumper switches to him.
+	// Meeting G Guy unlocks him, and the right bumper switches to him.
 	[Fact]
 	public void GGuyJoinsAndTheBumperSwitchesToHim()
 	{
@@ -332,7 +332,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(Color.black, heads.heads[2].color);
 	}
 
-	// Job 31: one beer icon a health point, and a hit takes the last icon off the bar.
+	// One beer icon a health point, and a hit takes the last icon off the bar.
 	[Fact]
 	public void HealthIconsFollowHealth()
 	{
@@ -350,7 +350,7 @@ public class PlayerJobTests : LevelRig
 		Assert.Equal(2, go.transform.childCount);
 	}
 
-	// Job 31: an arrow hidden while the player is in its state shows again once he leaves it.
+	// An arrow hidden while the player is in its state shows again once he leaves it.
 	[Fact]
 	public void ArrowShowsAgainWhenThePlayerLeavesItsState()
 	{
@@ -372,7 +372,7 @@ public class PlayerJobTests : LevelRig
 		Assert.True(arrowRenderer.enabled);
 	}
 
-	// Job 34: the timer adds play time to the campaign being played.
+	// The timer adds play time to the campaign being played.
 	[Fact]
 	public void TimerCountsTheCampaignsPlayTime()
 	{

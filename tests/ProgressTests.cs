@@ -3,7 +3,7 @@ using Xunit;
 
 public class ProgressTests : Rig
 {
-	// Job 30: a scene change unlocks the skin of a level whose four carts were all found, a
+	// A scene change unlocks the skin of a level whose four carts were all found, a
 	// Notification shows it once, and the major achievements are checked.
 	[Fact]
 	public void SceneChangeUnlocksSkinAndAchievements()

@@ -60,7 +60,7 @@ public class SaveTests : Rig
 		return GameControl.saveGames;
 	}
 
-	// Job 3: a used slot shows its save; copy pastes it into another slot, delete empties it, and
+	// A used slot shows its save; copy pastes it into another slot, delete empties it, and
 	// play loads it and goes to Game Select.
 	[Fact]
 	public void SlotsCopyDeleteAndPlay()
@@ -95,7 +95,7 @@ public class SaveTests : Rig
 		Assert.Equal("Game Select", Scene);
 	}
 
-	// Job 3 and 6: an empty slot starts a new game through the difficulty menu, which saves it.
+	// An empty slot starts a new game through the difficulty menu, which saves it.
 	[Fact]
 	public void EmptySlotStartsANewGameAtTheChosenDifficulty()
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 public class StartUpTests : Rig
 {
-	// Job 1: start-up writes the save file with default options and localized difficulty names,
+	// Start-up writes the save file with default options and localized difficulty names,
 	// goes on to Title, and F2 resets to StartUp.
 	[Fact]
 	public void StartUpWritesTheSaveFileThenF2ResetsToStartUp()
@@ -26,7 +26,7 @@ public class StartUpTests : Rig
 		Assert.Equal("Title", Scene);
 	}
 
-	// Job 1: going to a scene by its build index loads that scene.
+	// Going to a scene by its build index loads that scene.
 	[Fact]
 	public void GoToSceneByBuildIndexLoadsIt()
 	{

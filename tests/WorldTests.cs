@@ -14,7 +14,7 @@ public class WorldTests : LevelRig
 		return node;
 	}
 
-	// Job 9: the cursor walks to the next node, cannot go on past its uncompleted level but can go
+	// The cursor walks to the next node, cannot go on past its uncompleted level but can go
 	// back, and enters the level on its tile.
 	[Fact]
 	public void MapCursorWalksToATileAndEntersTheLevel()
@@ -61,7 +61,7 @@ public class WorldTests : LevelRig
 		Assert.Equal("1 - 1", Scene);
 	}
 
-	// Job 24: the tutorial's opening, then walking through its trigger brings stage 1 and the
+	// The tutorial's opening, then walking through its trigger brings stage 1 and the
 	// monster, whose hit scares Mike.
 	[Fact]
 	public void TutorialMonsterHitScaresMike()
@@ -101,7 +101,7 @@ public class WorldTests : LevelRig
 		Assert.Equal("mike-scared", tutorial.mike.GetComponentInChildren<tk2dSpriteAnimator>().CurrentClip.name);
 	}
 
-	// Job 25: passing the critic's spot starts the cutscene, then the fight.
+	// Passing the critic's spot starts the cutscene, then the fight.
 	[Fact]
 	public void CriticEncounterStartsTheFight()
 	{
