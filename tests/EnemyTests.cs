@@ -3,17 +3,24 @@ using Xunit;
 
 public class EnemyTests : LevelRig
 {
-	// An enemy walking into the player takes one health off him.
-	[Fact]
-	public void WalkingEnemyHurtsThePlayer()
+	/// <summary>An inactive body on the Enemy layer at (4, 0.5), with its box and sound.</summary>
+	static GameObject EnemyBody(string name)
 	{
-		Level();
-		var go = Inactive("Walker");
+		var go = Inactive(name);
 		go.layer = LayerMask.NameToLayer("Enemy");
 		go.transform.position = new Vector3(4, 0.5f, 0);
 		go.AddComponent<Rigidbody2D>();
 		go.AddComponent<BoxCollider2D>();
 		go.AddComponent<AudioSource>();
+		return go;
+	}
+
+	// An enemy walking into the player takes one health off him.
+	[Fact]
+	public void WalkingEnemyHurtsThePlayer()
+	{
+		Level();
+		var go = EnemyBody("Walker");
 		go.AddComponent<WalkingEnemyScript>().walkingSpeed = 2;
 		go.SetActive(true);
 		EngineHost.Step(120);
@@ -25,12 +32,7 @@ public class EnemyTests : LevelRig
 	public void FishOutOfWaterMovesOnlyOffTheGround()
 	{
 		Level();
-		var go = Inactive("Fish");
-		go.layer = LayerMask.NameToLayer("Enemy");
-		go.transform.position = new Vector3(4, 0.5f, 0);
-		go.AddComponent<Rigidbody2D>();
-		go.AddComponent<BoxCollider2D>();
-		go.AddComponent<AudioSource>();
+		var go = EnemyBody("Fish");
 		var fish = go.AddComponent<FishEnemy>();
 		fish.flop = true;
 		go.SetActive(true);
